@@ -1259,7 +1259,7 @@ namespace WindowsGame1
         {
             try
             {
-                player_Speed_Counter += gt.ElapsedRealTime.Milliseconds;
+                player_Speed_Counter += gt.ElapsedGameTime.Milliseconds;
                 blockFXNow_Counter += gt.ElapsedGameTime.Milliseconds;
                 if (blockFXNow_Counter > Double.MaxValue)
                     blockFXNow_Counter = 0;
@@ -1273,7 +1273,7 @@ namespace WindowsGame1
                     }
                 }
 
-                ai_Speed_Counter += gt.ElapsedRealTime.Milliseconds;
+                ai_Speed_Counter += gt.ElapsedGameTime.Milliseconds;
                 if (player_Speed_Counter >= Game1.current_Object_speed)
                 {
                     player_Speed_Counter = 0;
@@ -1778,7 +1778,7 @@ namespace WindowsGame1
                     reset_jump_fall = false;
                 }
             }
-            v_Speed += gt.ElapsedRealTime.Milliseconds;
+            v_Speed += gt.ElapsedGameTime.Milliseconds;
             if (v_Speed >= 32.6666667f)
             {
                 m_dSpriteVertSpeed += Game1.GRAVITY;
@@ -2245,16 +2245,13 @@ namespace WindowsGame1
 
                 Game1.sFX.Alpha = alpha;
 
-                Game1.sFX.Begin();
 
                 foreach (EffectPass pass in Game1.sFX.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
 
                     Game1.graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, Game1.quad.Vertices, 0, 4, Game1.quad.Indexes, 0, 2);
-                    pass.End();
                 }
-                Game1.sFX.End();
                 Game1.sFX.Alpha = 1;
             }
             catch (Exception ex)

@@ -288,16 +288,13 @@ namespace WindowsGame1
                                                         -screenpos.Y,
                                                         0f);
 
-            Game1.quadEffect.Begin();
             foreach (EffectPass pass in Game1.quadEffect.CurrentTechnique.Passes)
             {
-                pass.Begin(); g.DrawUserIndexedPrimitives(PrimitiveType.TriangleList,
+                pass.Apply(); g.DrawUserIndexedPrimitives(PrimitiveType.TriangleList,
 
                   Game1.quad.Vertices, 0, 4,
                   Game1.quad.Indexes, 0, 2);
-                pass.End();
             }
-            Game1.quadEffect.End();
         }
     }
 }

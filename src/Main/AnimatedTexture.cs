@@ -70,7 +70,7 @@ namespace WindowsGame1
             {
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1, 1);
 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -107,7 +107,7 @@ namespace WindowsGame1
             {
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1, 1);
 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -145,7 +145,7 @@ namespace WindowsGame1
             {
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1, 1);
 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -185,7 +185,7 @@ namespace WindowsGame1
             {
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1, 1);
 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -224,7 +224,7 @@ namespace WindowsGame1
             {
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1, 1);
                 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -347,14 +347,11 @@ namespace WindowsGame1
                 quadEffect.World = Matrix.CreateTranslation(new Vector3(screenpos.X + Math.Abs(screenpos.Width / 2), -screenpos.Y, 0)) * Matrix.CreateRotationZ(rotation);
                 quadEffect.View = Game1.viewMatrix;
                 quadEffect.DiffuseColor = quadColor.ToVector3();
-                quadEffect.Begin();
                 foreach (EffectPass pass in quadEffect.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
                     g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
-                    pass.End();
                 }
-                quadEffect.End();
             }
             catch (Exception e)
             {
@@ -369,14 +366,11 @@ namespace WindowsGame1
             quadEffect.View = Game1.viewMatrix;
             quadEffect.Alpha = alpha;
             quadEffect.DiffuseColor = myShadowColor.ToVector3();
-            quadEffect.Begin();
             foreach (EffectPass pass in quadEffect.CurrentTechnique.Passes)
             {
-                pass.Begin();
+                pass.Apply();
                 g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
-                pass.End();
             }
-            quadEffect.End();
             quadEffect.Alpha = 1;
         }
 
@@ -462,7 +456,7 @@ namespace WindowsGame1
                     else
                         hurt = false;
 
-                    rotation = rotation + (float)(gt.ElapsedRealTime.TotalSeconds * r_Speed);
+                    rotation = rotation + (float)(gt.ElapsedGameTime.TotalSeconds * r_Speed);
                     rotation %= (float)Math.PI * 2;
                 }
             }

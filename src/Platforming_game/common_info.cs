@@ -176,7 +176,12 @@ namespace WindowsGame1
         ddown,
         dleft,
         dright,
-        none
+        none,
+        //Xbox controller names of the same slots
+        r = right, l = left,
+        a = k, x = p, y = sp, b = sk,
+        rt = pwrup, lb = pwrup,
+        lt = blk, rb = blk
     }
 
     public enum paction

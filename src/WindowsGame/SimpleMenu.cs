@@ -93,7 +93,7 @@ namespace WindowsGame1
             if (!label)
                 selected = choice == index ? true : false;
 
-            milliseconds += gt.ElapsedRealTime.Milliseconds;
+            milliseconds += gt.ElapsedGameTime.Milliseconds;
         }
 
         public void Draw(SpriteFont sf, ref SpriteBatch batch, float fsize, bool selecting)

@@ -158,7 +158,7 @@ namespace WindowsGame1
         {
             projectile1.Update(ref hit, ref gt);
             if (projectile_state == paction.live)
-                v_Speed += gt.ElapsedRealTime.Milliseconds;
+                v_Speed += gt.ElapsedGameTime.Milliseconds;
 
             // Gravity is the same on a bullet, but it's speed is
             // is much higher.  If you want it slower, adjust up the

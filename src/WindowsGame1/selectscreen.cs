@@ -301,7 +301,7 @@ namespace WindowsGame1
                         for (int i = 0; i < p_number; i++)
                         {
                             //go into select screen
-                            if (p[i].controller_state[(int)state_id.act_start] && !selector[i].active && !selectBackground)
+                            if (p[i].controller_state[(int)control.start] && !selector[i].active && !selectBackground)
                             {
                                 if (gtype == GameType.TeamVS || gtype == GameType.Single)
                                 {
@@ -327,7 +327,7 @@ namespace WindowsGame1
                             {
                                 if (selector[i].active && !selector[i].selected)
                                 {
-                                    if (p[i].controller_state[(int)state_id.act_Action1] && p[i].Areleased)
+                                    if (p[i].controller_state[(int)control.a] && p[i].Areleased)
                                     {
                                         if (selector[i].hblock == MAX_BGS && !Guide.IsTrialMode)
                                         {
@@ -354,7 +354,7 @@ namespace WindowsGame1
                                             PlaySound(ref selectgrid[selector[i].hblock].name_sound, selectgrid[selector[i].hblock].name, ref m_SoundBank);
                                         }
                                     }
-                                    if (p[i].controller_state[(int)state_id.act_Action2] && p[i].Breleased)
+                                    if (p[i].controller_state[(int)control.b] && p[i].Breleased)
                                     {
                                         number_Playing--;
                                         selector[i].active = false;
@@ -368,14 +368,14 @@ namespace WindowsGame1
                                     }
 
                                     int holder = selector[i].hblock;
-                                    if (p[i].controller_state[(int)state_id.movU] || p[i].controller_state[(int)state_id.less2D])
+                                    if (p[i].controller_state[(int)control.dup] || p[i].controller_state[(int)control.up])
                                         selector[i].hblock -= 2;
-                                    if (p[i].controller_state[(int)state_id.movD] || p[i].controller_state[(int)state_id.more2D])
+                                    if (p[i].controller_state[(int)control.ddown] || p[i].controller_state[(int)control.down])
                                         selector[i].hblock += 2;
-                                    if (p[i].controller_state[(int)state_id.movR] || p[i].controller_state[(int)state_id.fast2D])
+                                    if (p[i].controller_state[(int)control.dright] || p[i].controller_state[(int)control.right])
                                         if (selector[i].hblock % 2 == 0)
                                             selector[i].hblock += 1;
-                                    if (p[i].controller_state[(int)state_id.movL] || p[i].controller_state[(int)state_id.slow2D])
+                                    if (p[i].controller_state[(int)control.dleft] || p[i].controller_state[(int)control.left])
                                         if ((selector[i].hblock + 1) % 2 == 0)
                                             selector[i].hblock -= 1;
 
@@ -388,7 +388,7 @@ namespace WindowsGame1
                                 }
                                 else if (selector[i].selected && !selector[i].colorSelected)
                                 {
-                                    if (p[i].controller_state[(int)state_id.act_Action1] && p[i].Areleased)
+                                    if (p[i].controller_state[(int)control.a] && p[i].Areleased)
                                     {
 
                                         if (gtype == GameType.Versus)
@@ -418,7 +418,7 @@ namespace WindowsGame1
 
                                     if (!selector[i].colorSelected)
                                     {
-                                        if (p[i].controller_state[(int)state_id.act_Action2] && p[i].Breleased)
+                                        if (p[i].controller_state[(int)control.b] && p[i].Breleased)
                                         {
                                             selector[i].selected = false;
                                             selector[i].selColor = 0;
@@ -426,12 +426,12 @@ namespace WindowsGame1
                                             PlaySound(ref Game1.exitMenu, "exit", ref Game1.SBank);
                                         }
 
-                                        if (p[i].controller_state[(int)state_id.movU] || p[i].controller_state[(int)state_id.less2D]) //colorMinus
+                                        if (p[i].controller_state[(int)control.dup] || p[i].controller_state[(int)control.up]) //colorMinus
                                         {
                                             selector[i].selColor--;
                                             PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
                                         }
-                                        if (p[i].controller_state[(int)state_id.movD] || p[i].controller_state[(int)state_id.more2D]) //colorPlus
+                                        if (p[i].controller_state[(int)control.ddown] || p[i].controller_state[(int)control.down]) //colorPlus
                                         {
                                             selector[i].selColor++;
                                             PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
@@ -476,7 +476,7 @@ namespace WindowsGame1
 
                     if (selectBackground && t1.TimerDone())
                     {
-                        if (p[first_Ready].controller_state[(int)state_id.act_Action1] && p[first_Ready].Areleased)
+                        if (p[first_Ready].controller_state[(int)control.a] && p[first_Ready].Areleased)
                         {
                             if (backgrounds[sel_bg].Name.ToLower().Equals("locked"))
                             {
@@ -490,9 +490,9 @@ namespace WindowsGame1
 
                         if (!bg_selected)
                         {
-                            if (p[first_Ready].controller_state[(int)state_id.movR] || p[first_Ready].controller_state[(int)state_id.fast2D])
+                            if (p[first_Ready].controller_state[(int)control.dright] || p[first_Ready].controller_state[(int)control.right])
                                 sel_bg += 1;
-                            if (p[first_Ready].controller_state[(int)state_id.movL] || p[first_Ready].controller_state[(int)state_id.slow2D])
+                            if (p[first_Ready].controller_state[(int)control.dleft] || p[first_Ready].controller_state[(int)control.left])
                                 sel_bg -= 1;
                             if (sel_bg < 0)
                                 sel_bg = MAX_BGS - 1;

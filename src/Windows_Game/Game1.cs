@@ -375,7 +375,6 @@ namespace WindowsGame1
                     e.GraphicsDeviceInformation.PresentationParameters.BackBufferFormat = mode.Format;
                     e.GraphicsDeviceInformation.PresentationParameters.BackBufferHeight = mode.Height;
                     e.GraphicsDeviceInformation.PresentationParameters.BackBufferWidth = mode.Width;
-                    e.GraphicsDeviceInformation.PresentationParameters.FullScreenRefreshRateInHz = mode.RefreshRate;
                     e.GraphicsDeviceInformation.PresentationParameters.IsFullScreen = true;
                     graphics.SynchronizeWithVerticalRetrace = false;
                     graphics.PreferMultiSampling = true;
@@ -515,24 +514,24 @@ namespace WindowsGame1
                     victory.Load(graphics.GraphicsDevice, ref content, "Content\\characters\\" + folder + "\\textures\\win", 37, 6, 6, TextureType.Hold, Color.White, 50);
 
                     AnimatedTexture[] animation = new AnimatedTexture[20];
-                    animation[(int)actions.RUN] = run;
-                    animation[(int)actions.JUMP] = jump;
-                    animation[(int)actions.NONE] = still;
-                    animation[(int)actions.ATTACK] = punch;
-                    animation[(int)actions.SPECIAL] = spunch;
-                    animation[(int)actions.FINISH] = kick;
-                    animation[(int)actions.SPECIALF] = skick;
-                    animation[(int)actions.BLOCK] = block;
-                    animation[(int)actions.HURT_BODY] = hurt;
-                    animation[(int)actions.DEATH] = death;
-                    animation[(int)actions.STILLJUMPB] = stilljumpB;
-                    animation[(int)actions.FALLING] = fallB;
-                    animation[(int)actions.AIRBLOCK] = airBlockB;
-                    animation[(int)actions.STILLSPECIAL1] = special1;
-                    animation[(int)actions.STILLSPECIAL2] = special2;
+                    animation[(int)action.run] = run;
+                    animation[(int)action.jump] = jump;
+                    animation[(int)action.stand] = still;
+                    animation[(int)action.punch] = punch;
+                    animation[(int)action.spunch] = spunch;
+                    animation[(int)action.kick] = kick;
+                    animation[(int)action.skick] = skick;
+                    animation[(int)action.block] = block;
+                    animation[(int)action.hurt] = hurt;
+                    animation[(int)action.death] = death;
+                    animation[(int)action.stillj] = stilljumpB;
+                    animation[(int)action.fall] = fallB;
+                    animation[(int)action.airb] = airBlockB;
+                    animation[(int)action.sp1] = special1;
+                    animation[(int)action.sp2] = special2;
                     animation[19] = combo;
                     animation[11] = combo2;
-                    animation[(int)actions.VICTORY] = victory;
+                    animation[(int)action.win] = victory;
                     charData.Add(animation);
 
                     dataPercent += ((1.0f / (11.0f)) * 80.0f);
@@ -562,16 +561,15 @@ namespace WindowsGame1
 
         private void PreparingDeviceSettings(object sender, PreparingDeviceSettingsEventArgs e)
         {
-            e.GraphicsDeviceInformation.PresentationParameters.EnableAutoDepthStencil = true;
+            e.GraphicsDeviceInformation.PresentationParameters.DepthStencilFormat = DepthFormat.Depth24;
         }
 
         /// <summary>
         /// LoadGraphicsContent will be called once per game and is the place to load
         /// all of your content.
         /// </summary>
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 graphics.PreferredBackBufferWidth = 1280;
                 graphics.PreferredBackBufferHeight = 720;
@@ -664,17 +662,15 @@ namespace WindowsGame1
                     char_actions.Add(t);
                 }
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1f, 1f);
-                quadEffect = new BasicEffect(graphics.GraphicsDevice, null);
-                sFX = new BasicEffect(graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(graphics.GraphicsDevice);
+                sFX = new BasicEffect(graphics.GraphicsDevice);
 
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = worldMatrix;
                 quadEffect.View = viewMatrix;
                 quadEffect.Projection = projectionMatrix;
                 quadEffect.TextureEnabled = true;
-                graphics.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-                graphics.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphics.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
+                graphics.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
                 quadEffect.Alpha = 1f;
 
 
@@ -684,13 +680,11 @@ namespace WindowsGame1
                 sFX.Projection = projectionMatrix;
                 sFX.TextureEnabled = true;
                 sFX.Texture = hitFXTexture;
-                sFX.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-                sFX.GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                sFX.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
+                sFX.GraphicsDevice.BlendState = BlendState.NonPremultiplied;
                 sFX.Alpha = 1f;
 
 
-                quadVertexDec1 = new VertexDeclaration(graphics.GraphicsDevice, VertexPositionNormalTexture.VertexElements);
+                quadVertexDec1 = VertexPositionNormalTexture.VertexDeclaration;
 
                 threadLoadDone1 = true;
                
@@ -706,9 +700,8 @@ namespace WindowsGame1
         /// UnloadGraphicsContent will be called once per game and is the place to unload
         /// all content.
         /// </summary>
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
         {
-            if (unloadAllContent)
             {
                 content.Unload();
             }
@@ -781,13 +774,13 @@ namespace WindowsGame1
         }
         public void ManualCameraMove()
         {
-            if (player1.controller_state[(int)control_state.A_l])
+            if (player1.controller_state[(int)control.up])
                 viewMatrix *= Matrix.CreateTranslation(0, 1.5f, 0);
-            else if (player1.controller_state[(int)control_state.A_r])
+            else if (player1.controller_state[(int)control.down])
                 viewMatrix *= Matrix.CreateTranslation(0, -1.5f, 0);
-            if (player1.controller_state[(int)control_state.B_l])
+            if (player1.controller_state[(int)control.left])
                 viewMatrix *= Matrix.CreateTranslation(-1.5f, 0, 0);
-            else if (player1.controller_state[(int)control_state.B_r])
+            else if (player1.controller_state[(int)control.right])
                 viewMatrix *= Matrix.CreateTranslation(1.5f, 0, 0);
             if (GamePad.GetState(PlayerIndex.One).ThumbSticks.Right.Y > 0)
                 viewMatrix *= Matrix.CreateTranslation(0, 0, 0.01f);
@@ -798,6 +791,7 @@ namespace WindowsGame1
 
         private static string DoOpenFile(string fileN)
         {
+            fileN = fileN.Replace('\\', Path.DirectorySeparatorChar);
             string t = "";
             try
             {
@@ -1430,8 +1424,8 @@ namespace WindowsGame1
                 timeOut = true;
 
            
-            bool start = gamers[veryFirst].controller_state[(int)control_state.Start], StartRelease = gamers[veryFirst].StartReleased;
-            bool b = gamers[veryFirst].controller_state[(int)control_state.A], Rb = gamers[veryFirst].Areleased;
+            bool start = gamers[veryFirst].controller_state[(int)control.start], StartRelease = gamers[veryFirst].StartReleased;
+            bool b = gamers[veryFirst].controller_state[(int)control.a], Rb = gamers[veryFirst].Areleased;
             bool sRB;
 
             #region CHANGING PLAYER FOR CONTROLLER - TEMPORARY FIX 
@@ -1440,9 +1434,9 @@ namespace WindowsGame1
             {
                 foreach (player p in gamers)
                 {
-                    if ((p.controller_state[(int)control_state.Start] && p.StartReleased) ||
-                        (p.controller_state[(int)control_state.A] && p.Areleased) ||
-                        (p.controller_state[(int)control_state.B] && p.Breleased))
+                    if ((p.controller_state[(int)control.start] && p.StartReleased) ||
+                        (p.controller_state[(int)control.a] && p.Areleased) ||
+                        (p.controller_state[(int)control.b] && p.Breleased))
                     {
                         if (p.player_num != gamers[0].player_num)
                         {
@@ -1462,7 +1456,7 @@ namespace WindowsGame1
                 {
                     if (gamers[i].active)
                     {
-                        if (gamers[i].controller_state[(int)control_state.Start])
+                        if (gamers[i].controller_state[(int)control.start])
                             start = true;
                         if (gamers[i].StartReleased)
                             StartRelease = true;
@@ -1754,11 +1748,11 @@ namespace WindowsGame1
                     if (gmusic.IsPlaying)
                         gmusic.Pause();
                     t1.Update(ref gameTime);
-                    b = gamers[StartPressedPlayerNum].controller_state[(int)control_state.A] && gamers[StartPressedPlayerNum].Areleased;
+                    b = gamers[StartPressedPlayerNum].controller_state[(int)control.a] && gamers[StartPressedPlayerNum].Areleased;
                     bool back = gamers[StartPressedPlayerNum].currentState.Buttons.B == ButtonState.Pressed && gamers[StartPressedPlayerNum].Breleased;
                     #region CHECK VERTICAL
-                    bool up = gamers[StartPressedPlayerNum].controller_state[(int)control_state.DPad_U] || gamers[StartPressedPlayerNum].controller_state[(int)control_state.A_l];
-                    bool down = gamers[StartPressedPlayerNum].controller_state[(int)control_state.DPad_D] || gamers[StartPressedPlayerNum].controller_state[(int)control_state.A_r];
+                    bool up = gamers[StartPressedPlayerNum].controller_state[(int)control.dup] || gamers[StartPressedPlayerNum].controller_state[(int)control.up];
+                    bool down = gamers[StartPressedPlayerNum].controller_state[(int)control.ddown] || gamers[StartPressedPlayerNum].controller_state[(int)control.down];
                     #endregion
                     for (int i = 0; i < myStartMenu[0].Count; i++)
                         myStartMenu[0][i].Update(startMenuPosition, ref gameTime);
@@ -1932,9 +1926,9 @@ namespace WindowsGame1
                     {
                         case GameType.Versus:
                             t1.Update(ref gameTime);
-                            b = gamers[(int)winner].controller_state[(int)control_state.A] && gamers[(int)winner].Areleased;
-                            up = gamers[(int)winner].controller_state[(int)control_state.DPad_U] || gamers[(int)winner].controller_state[(int)control_state.A_l];
-                            down = gamers[(int)winner].controller_state[(int)control_state.DPad_D] || gamers[(int)winner].controller_state[(int)control_state.A_r];
+                            b = gamers[(int)winner].controller_state[(int)control.a] && gamers[(int)winner].Areleased;
+                            up = gamers[(int)winner].controller_state[(int)control.dup] || gamers[(int)winner].controller_state[(int)control.up];
+                            down = gamers[(int)winner].controller_state[(int)control.ddown] || gamers[(int)winner].controller_state[(int)control.down];
                             
                             
                             if(t1.TimerDone())
@@ -1997,13 +1991,13 @@ namespace WindowsGame1
                     }
                     break;
                 case GameState.Continue:
-                    b = gamers[veryFirst].controller_state[(int)control_state.A] && gamers[veryFirst].Areleased;
+                    b = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
                     if (gmusic.IsPlaying)
                         gmusic.Stop(AudioStopOptions.Immediate);
                     matchTimer.Update(ref gameTime);
                     t1.Update(ref gameTime);
-                    up = gamers[veryFirst].controller_state[(int)control_state.DPad_U] || gamers[veryFirst].controller_state[(int)control_state.A_l];
-                    down = gamers[veryFirst].controller_state[(int)control_state.DPad_D] || gamers[veryFirst].controller_state[(int)control_state.A_r];
+                    up = gamers[veryFirst].controller_state[(int)control.dup] || gamers[veryFirst].controller_state[(int)control.up];
+                    down = gamers[veryFirst].controller_state[(int)control.ddown] || gamers[veryFirst].controller_state[(int)control.down];
                     if (t1.TimerDone() && !Guide.IsVisible)
                     {
                         int ttr = startMenuPosition;
@@ -2057,7 +2051,7 @@ namespace WindowsGame1
                     break;
                 #region Title and Select Screens
                 case GameState.Started:
-                    if(viewMatrix.Translation.Z < -1.5 && gameTime.ElapsedRealTime.Milliseconds % 16.666 >=0 )
+                    if(viewMatrix.Translation.Z < -1.5 && gameTime.ElapsedGameTime.Milliseconds % 16.666 >=0 )
                         viewMatrix*=Matrix.CreateTranslation(0,0,0.05f);
                     quad.SetSize(1f, 1f);
                     quadEffect.Texture = gameinfo;
@@ -2363,7 +2357,7 @@ namespace WindowsGame1
                 case GameState.Credits:
                     {
                         PlayMusic(ref gmusic, "credits");
-                        creditPos -= (float)(gameTime.ElapsedRealTime.Milliseconds * 0.05f);
+                        creditPos -= (float)(gameTime.ElapsedGameTime.Milliseconds * 0.05f);
 
                         if (timeOut || (start && StartRelease != false))
                         {
@@ -2493,16 +2487,16 @@ namespace WindowsGame1
 
                             t1.Update(ref gameTime);
                             b = b && Rb;
-                            bool m = gamers[veryFirst].controller_state[(int)control_state.X]&&gamers[veryFirst].Xreleased;
-                            sRB = gamers[veryFirst].controller_state[(int)control_state.B] || gamers[veryFirst].controller_state[(int)control_state.Back];
+                            bool m = gamers[veryFirst].controller_state[(int)control.x]&&gamers[veryFirst].Xreleased;
+                            sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                          
                             int newStartMenu = startMenuPosition;
                             up = false;
                             down = false;
                             if (t1.TimerDone())
                             {
-                                up = gamers[veryFirst].controller_state[(int)control_state.DPad_U] || gamers[veryFirst].controller_state[(int)control_state.A_l];
-                                down = gamers[veryFirst].controller_state[(int)control_state.DPad_D] || gamers[veryFirst].controller_state[(int)control_state.A_r];
+                                up = gamers[veryFirst].controller_state[(int)control.dup] || gamers[veryFirst].controller_state[(int)control.up];
+                                down = gamers[veryFirst].controller_state[(int)control.ddown] || gamers[veryFirst].controller_state[(int)control.down];
                                 if (up)
                                 {
                                     startMenuPosition--;
@@ -2651,7 +2645,7 @@ namespace WindowsGame1
                 case GameState.ErrorPage:
                     PlayMusic(ref startscreenCue, "startscreen");
                     b = b && Rb;
-                    sRB = gamers[veryFirst].controller_state[(int)control_state.B] || gamers[veryFirst].controller_state[(int)control_state.Back];
+                    sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                     if (b && !Guide.IsVisible)
                     {
                         PlaySound(ref menu_Selection, "selected",ref SBank);
@@ -2671,7 +2665,7 @@ namespace WindowsGame1
                 case GameState.GameOffer:
                     PlayMusic(ref startscreenCue, "startscreen");
                     b = b && Rb;
-                    sRB = gamers[veryFirst].controller_state[(int)control_state.B] || gamers[veryFirst].controller_state[(int)control_state.Back];
+                    sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                     if (!marketPlaceDone && !Guide.IsVisible)
                     {
                         trial = true;
@@ -2722,9 +2716,9 @@ namespace WindowsGame1
                    
                     t1.Update(ref gameTime);
                     #region InEffectOptions
-                    up = gamers[veryFirst].controller_state[(int)control_state.DPad_U] || gamers[veryFirst].controller_state[(int)control_state.A_l];
-                    down = gamers[veryFirst].controller_state[(int)control_state.DPad_D] || gamers[veryFirst].controller_state[(int)control_state.A_r];
-                    sRB = gamers[veryFirst].controller_state[(int)control_state.B] || gamers[veryFirst].controller_state[(int)control_state.Back];
+                    up = gamers[veryFirst].controller_state[(int)control.dup] || gamers[veryFirst].controller_state[(int)control.up];
+                    down = gamers[veryFirst].controller_state[(int)control.ddown] || gamers[veryFirst].controller_state[(int)control.down];
+                    sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                     if (up)
                         creditPos += 4.0f;
                     else if (down)
@@ -2831,17 +2825,17 @@ namespace WindowsGame1
                     {
                         try
                         {
-                            b = gamers[veryFirst].controller_state[(int)control_state.A] && gamers[veryFirst].Areleased;
+                            b = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
                             back = gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed && gamers[veryFirst].Breleased;
                             t1.Update(ref gameTime);
                             #region InEffectOptions
                             if (t1.TimerDone())
                             {
                                 int preMenuPosition = menuPosition;
-                                bool moveLeft = gamers[veryFirst].controller_state[(int)control_state.DPad_L] || gamers[veryFirst].controller_state[(int)control_state.B_l];
-                                bool moveRight = gamers[veryFirst].controller_state[(int)control_state.DPad_R] || gamers[veryFirst].controller_state[(int)control_state.B_r];
-                                down = gamers[veryFirst].controller_state[(int)control_state.DPad_D] || gamers[veryFirst].controller_state[(int)control_state.A_r];
-                                up = gamers[veryFirst].controller_state[(int)control_state.DPad_U] || gamers[veryFirst].controller_state[(int)control_state.A_l];
+                                bool moveLeft = gamers[veryFirst].controller_state[(int)control.dleft] || gamers[veryFirst].controller_state[(int)control.left];
+                                bool moveRight = gamers[veryFirst].controller_state[(int)control.dright] || gamers[veryFirst].controller_state[(int)control.right];
+                                down = gamers[veryFirst].controller_state[(int)control.ddown] || gamers[veryFirst].controller_state[(int)control.down];
+                                up = gamers[veryFirst].controller_state[(int)control.dup] || gamers[veryFirst].controller_state[(int)control.up];
                                 if (up)
                                     menuPosition--;
                                 else if (down)
@@ -3016,8 +3010,8 @@ namespace WindowsGame1
                     back = gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed && gamers[veryFirst].Breleased;
                     if (t1.TimerDone())
                     {
-                       bool moveLeft = gamers[veryFirst].controller_state[(int)control_state.DPad_L] || gamers[veryFirst].controller_state[(int)control_state.B_l];
-                       bool moveRight = gamers[veryFirst].controller_state[(int)control_state.DPad_R] || gamers[veryFirst].controller_state[(int)control_state.B_r];
+                       bool moveLeft = gamers[veryFirst].controller_state[(int)control.dleft] || gamers[veryFirst].controller_state[(int)control.left];
+                       bool moveRight = gamers[veryFirst].controller_state[(int)control.dright] || gamers[veryFirst].controller_state[(int)control.right];
                        if (moveLeft || moveRight)
                            startMenuPosition++;
                         t1.StartTimer();
@@ -3159,7 +3153,6 @@ namespace WindowsGame1
         protected override void Draw(GameTime gameTime)
         {
             graphics.GraphicsDevice.Clear(Color.Black);
-            graphics.GraphicsDevice.VertexDeclaration = quadVertexDec1;
             //Background
             switch (Gstate)
             {
@@ -3259,7 +3252,7 @@ namespace WindowsGame1
                     {
                         graphics.GraphicsDevice.Viewport = normalCam;
                         int halfWidth = (int)(logoimage.Width * 0.5), halfHeight = (int)(logoimage.Height * 0.5);
-                        TitleBatch.Begin(SpriteBlendMode.Additive);
+                        TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         if (showController)
                         {
                             int size3 = (int)(graphics.PreferredBackBufferHeight * 0.8f), s3 = (int)(size3 * 1.3333333f);
@@ -3299,7 +3292,7 @@ namespace WindowsGame1
                         Color sUnlock1 = new Color(new Vector4(0.91f, 0.5f, 0.2f, 0.8f));
                         int c = (int)(graphics.PreferredBackBufferHeight * 0.55), t2 = c;
 
-                        TitleBatch.Begin(SpriteBlendMode.Additive);
+                        TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(t2*1.1f), view.Top, (int)(t2*2.2f), (int)(c*1.5f)), sUnlock1);
 
                         TitleBatch.Draw(char_actions[(int)Enum.Parse(typeof(characters), gamers[(int)winner].character.Replace("-", ""), true)], new Rectangle(graphics.PreferredBackBufferWidth / 2 - t2 / 2, view.Top, t2, c), gamers[(int)winner].tint);
@@ -3346,7 +3339,7 @@ namespace WindowsGame1
                 #endregion
                 #region CONTINUE
                 case GameState.Continue:
-                    TitleBatch.Begin(SpriteBlendMode.Additive);
+                    TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                     myStartMenu[0].Draw(gamefont, ref TitleBatch, gameFontSize*1.5f, true);
                     TitleBatch.DrawString(gamefont, "Don't Give Up!", new Vector2(graphics.PreferredBackBufferWidth / 2, (int)(view.Top)), Color.White, 0, new Vector2(gamefont.MeasureString("Don't Give Up!").X / 2, 0), 4, SpriteEffects.None, 0.5f);
                     TitleBatch.DrawString(gamefont, "Continue?", new Vector2(graphics.PreferredBackBufferWidth / 2, (int)(view.Top + gamefont.LineSpacing * 2.8f)), Color.White, 0, new Vector2(gamefont.MeasureString("Continue?").X / 2, 0), 3, SpriteEffects.None, 0.5f);
@@ -3473,7 +3466,7 @@ namespace WindowsGame1
                     Color gmOff = new Color(new Vector4(0.41f, 0.6f, 0.5f, 0.8f));
                     rat = (int)(graphics.PreferredBackBufferHeight *0.85f);
                     ratW = (int)(rat * 0.65f);
-                    TitleBatch.Begin(SpriteBlendMode.Additive);
+                    TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                     TitleBatch.Draw(ending, new Rectangle(0, 0, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight), Color.White);
                     TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(ratW * 1.1f), (int)(graphics.PreferredBackBufferHeight / 2 - rat / 2f), (int)(ratW * 2.2f), rat), gmOff);
                     TitleBatch.DrawString(gamefont, endingText, new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top), Color.White, 0, new Vector2(gamefont.MeasureString("    block.  You may block all the attacks unleashed upon you,").X / 2, 0), gameFontSize, SpriteEffects.None, 0.5f);
@@ -3510,7 +3503,7 @@ namespace WindowsGame1
                     TitleBatch.End();   
                     break;
                 case GameState.ArtWork:
-                    TitleBatch.Begin(SpriteBlendMode.Additive);
+                    TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                     TitleBatch.Draw(ending, new Rectangle(view.X, view.Y, view.Width, view.Height), Color.White);
                     DrawButton(TitleBatch, " ", " ", new Vector2(graphics.PreferredBackBufferHeight * 0.111111f, graphics.PreferredBackBufferHeight * 0.2222f), new Vector2((int)(graphics.PreferredBackBufferWidth / 2 + graphics.PreferredBackBufferHeight * 0.111111f * 1.5), (int)(view.Top - graphics.PreferredBackBufferHeight * 0.08f)), Scrolling, Color.SkyBlue, false, (float)Math.PI / 2.0f);
                     DrawButton(TitleBatch, "Press   ", "To Exit", new Vector2(35, 35), new Vector2(graphics.PreferredBackBufferWidth / 2, view.Bottom - gamefont.LineSpacing), B_Button, Color.SkyBlue, true);
@@ -3615,7 +3608,7 @@ namespace WindowsGame1
                         
                         rat = (int)(graphics.PreferredBackBufferHeight * 0.25f);
                         ratW = (int)(rat*2.0f);
-                        TitleBatch.Begin(SpriteBlendMode.Additive);
+                        TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         TitleBatch.Draw(ending, new Rectangle(0, 0, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight), Color.White);
                         TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(ratW*1.1f), (int)(graphics.PreferredBackBufferHeight / 2 - rat / 2f), (int)(ratW*2.2f), rat), gmOff2);
                         TitleBatch.DrawString(gamefont, "THANK YOU FOR BUYING BATTLE-X", new Vector2(graphics.PreferredBackBufferWidth / 2, view.Height / 2), Color.White, 0, new Vector2(gamefont.MeasureString("THANK YOU FOR BUYING BATTLE-X").X/2, 0), 2, SpriteEffects.None, 0.5f);
@@ -3646,7 +3639,7 @@ namespace WindowsGame1
         /// <param name="button">the controller button at collected size</param>
         /// <param name="btn_color">color you wish the controller button - works better when using neutral colors</param>
         /// <param name="bg">whether to create a background or not</param>
-        public static void DrawButton(SpriteBatch batch, string text, string text2, Vector2 size, Vector2 pos, Texture2D button, Color btn_color, bool bg)
+        public static void DrawButton(SpriteBatch batch, string text, string text2, Vector2 size, Vector2 pos, Texture2D button, Color btn_color, bool bg = false)
         {
             float size2 = size.X / gameFontSize / 19.23077f;
             if (bg)
@@ -3860,19 +3853,16 @@ namespace WindowsGame1
             qE.Texture = image;
             qE.World = Matrix.CreateTranslation((w) / 2-150, -300, 0);
             qE.View = viewMatrix;
-            qE.Begin();
 
             foreach (EffectPass pass in qE.CurrentTechnique.Passes)
             {
 
-                pass.Begin();
+                pass.Apply();
 
                 graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
 
-                pass.End();
 
             }
-            qE.End();
         }
         /** Expedites the drawing of a quad */
         protected void DrawTexture(ref BasicEffect qE, ref Quad quad, ref Texture2D image, float w, float h, int x, int y, double z)
@@ -3881,19 +3871,16 @@ namespace WindowsGame1
             qE.Texture = image;
             qE.World = Matrix.CreateTranslation(x, y, 0);
             qE.View = viewMatrix;
-            qE.Begin();
 
             foreach (EffectPass pass in qE.CurrentTechnique.Passes)
             {
 
-                pass.Begin();
+                pass.Apply();
 
                 graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
 
-                pass.End();
 
             }
-            qE.End();
         }
 
 
@@ -3905,19 +3892,16 @@ namespace WindowsGame1
             qE.Alpha = alpha;
             qE.World = Matrix.CreateTranslation(x, y, 0);
             qE.View = viewMatrix;
-            qE.Begin();
 
             foreach (EffectPass pass in qE.CurrentTechnique.Passes)
             {
 
-                pass.Begin();
+                pass.Apply();
 
                 graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
 
-                pass.End();
 
             }
-            qE.End();
             qE.Alpha = 1.0f;
         }
         /** Draws foreground */

@@ -147,7 +147,7 @@ namespace WindowsGame1
         {
             projectile1.Update(ref this.hit, ref gt);
 
-            if (projectile_state == paction.live) v_Speed += (double)gt.ElapsedRealTime.Milliseconds;
+            if (projectile_state == paction.live) v_Speed += (double)gt.ElapsedGameTime.Milliseconds;
             if (v_Speed >= 32.6666666666666)
             {
                 m_dSpriteVertSpeed += Game1.GRAVITY;

@@ -22,10 +22,9 @@ namespace WindowsGame1
             get { return wideScreenOnly; }
             set { wideScreenOnly = value; }
         }
-        protected override void RankDevices(List<GraphicsDeviceInformation> foundDevices)
+        protected void RankDevices(List<GraphicsDeviceInformation> foundDevices)
         {
 
-            base.RankDevices(foundDevices);
             if (wideScreenOnly == true)
             {
 

@@ -103,7 +103,7 @@ namespace WindowsGame1
                 quad = new Quad(Vector3.Zero, Vector3.Backward,
                                 Vector3.Up, 1.0f, 1.0f);
 
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
@@ -182,11 +182,10 @@ namespace WindowsGame1
             qE.Alpha = alpha;
             qE.World = Matrix.CreateTranslation(x, y, 0);
             qE.View = Game1.viewMatrix;
-            qE.Begin();
 
             foreach (EffectPass pass in qE.CurrentTechnique.Passes)
             {
-                pass.Begin();
+                pass.Apply();
 
                 Game1.graphics.GraphicsDevice.DrawUserIndexedPrimitives
                 (
@@ -194,10 +193,8 @@ namespace WindowsGame1
                 quad.Indexes, 0, 2
                 );
                
-                pass.End();
             }
 
-            qE.End();
             qE.Alpha = 1f;
         }
     }
