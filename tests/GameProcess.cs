@@ -99,7 +99,7 @@ namespace WindowsGame1.Tests
         // Holds the buttons (and triggers) for a few frames, then lets go.
         public void Press(PlayerIndex index, params Buttons[] buttons)
         {
-            Hold(index, 250, 0f, 0f, buttons);
+            Hold(index, 120, 0f, 0f, buttons);
         }
 
         public void Hold(PlayerIndex index, int milliseconds, float leftTrigger, float rightTrigger, params Buttons[] buttons)
@@ -108,6 +108,16 @@ namespace WindowsGame1.Tests
             Thread.Sleep(milliseconds);
             GamePad.TestState[(int)index] = new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, new Buttons[0]);
             Thread.Sleep(250);
+        }
+
+        // Skips the game info and the intro, then Start on the title signs in and opens the main menu.
+        public void ToMainMenu()
+        {
+            WaitFor(GameState.Started);
+            while (Game1.Gstate != GameState.StartScreen)
+                Press(Buttons.Start);
+            Press(Buttons.Start);
+            WaitFor(GameState.StartMenu);
         }
 
         public void Press(params Buttons[] buttons)

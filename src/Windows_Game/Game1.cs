@@ -3120,9 +3120,9 @@ namespace WindowsGame1
                     m_WaveBank.Dispose();
 
                     if (myThread != null)
-                        myThread.Abort();
+                        myThread.Join();
                     if (myThread2 != null)
-                        myThread2.Abort();
+                        myThread2.Join();
                     this.Exit();
                     break;
                 #endregion
