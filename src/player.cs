@@ -2250,7 +2250,7 @@ namespace WindowsGame1
                 {
                     pass.Apply();
 
-                    Game1.graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, Game1.quad.Vertices, 0, 4, Game1.quad.Indexes, 0, 2);
+                    Game1.graphics.GraphicsDevice.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, Game1.quad.Vertices, 0, 4, Game1.quad.Indexes, 0, 2);
                 }
                 Game1.sFX.Alpha = 1;
             }

@@ -350,7 +350,7 @@ namespace WindowsGame1
                 foreach (EffectPass pass in quadEffect.CurrentTechnique.Passes)
                 {
                     pass.Apply();
-                    g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
+                    g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
                 }
             }
             catch (Exception e)
@@ -369,7 +369,7 @@ namespace WindowsGame1
             foreach (EffectPass pass in quadEffect.CurrentTechnique.Passes)
             {
                 pass.Apply();
-                g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleStrip, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
+                g.DrawUserIndexedPrimitives<VertexPositionNormalTexture>(PrimitiveType.TriangleList, quad.Vertices, 0, 4, quad.Indexes, 0, 2);
             }
             quadEffect.Alpha = 1;
         }

@@ -1951,6 +1951,7 @@ namespace WindowsGame1
                             if(b)
                             {
                                 PlaySound(ref menu_Selection, "selected", ref SBank);
+                                gamers[veryFirst].Areleased = false;
                                 if(single_player_Defeated && (Gtype == GameType.Single || Gtype == GameType.TeamVS))
                                 {
                                     

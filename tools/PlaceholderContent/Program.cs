@@ -12,7 +12,7 @@ static class Program
 {
     static readonly string[] characters = { "bigguy", "stickgirl", "bilto", "lily", "guard", "stickman", "queeve", "ant", "fosforo", "j-maik-bot", "yaatom" };
     static readonly string[] stages = { "mars", "metal", "stars", "ice", "water", "sewers", "jungle", "stickw", "caves", "funky", "lava" };
-    static readonly string[] projectiles = { "fireball", "redfireball", "rock", "star", "bullet", "bazooka", "flameball", "cube" };
+    static readonly string[] projectiles = { "fireball", "redfireball", "rock", "star", "bullet", "bazooka", "flameball", "cube", "slash", "sword" };
     static readonly string[] animations = { "run", "jump", "still", "punch", "spunch", "kick", "skick", "block", "death", "hurt", "stilljump", "falling", "airblock", "special1", "special2", "combo", "win" };
 
     const int Size = 48, Rate = 22050, Samples = Rate / 10;
@@ -93,7 +93,7 @@ static class Program
     static void Texture(string asset, bool transparent)
     {
         int hash = asset.Aggregate(17, (h, ch) => h * 31 + ch);
-        byte[] rgba = { (byte)(40 + (hash & 0x7f)), (byte)(40 + ((hash >> 7) & 0x7f)), (byte)(40 + ((hash >> 14) & 0x7f)), 255 };
+        byte[] rgba = { (byte)(24 + (hash & 0x5f)), (byte)(24 + ((hash >> 7) & 0x5f)), (byte)(24 + ((hash >> 14) & 0x5f)), 255 };
         var body = new MemoryStream();
         var w = new BinaryWriter(body);
         w.Write(0);

@@ -1,0 +1,182 @@
+using System;
+using System.IO;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using WindowsGame1;
+using Xunit;
+
+namespace WindowsGame1.Tests
+{
+    public class ArcadeTests
+    {
+        // Main menu, Arcade: join, pick the first character and colour, read the prelude, and fight.
+        internal static void StartArcade(Driver d)
+        {
+            d.ToMainMenu();
+            d.Press(Buttons.A);
+            d.WaitFor(GameState.SelectScreen);
+            while (!d.Game.s_screen.selector[0].active)
+                d.Press(Buttons.Start);
+            while (Game1.Gstate == GameState.SelectScreen || Game1.Gstate == GameState.LoadPrelude || Game1.Gstate == GameState.Prelude)
+                d.Press(Buttons.A);
+            d.WaitFor(GameState.PlayGame);
+        }
+
+        [Fact]
+        public void ALostArcadeMatchLeadsToContinueAndSavesTheScores()
+        {
+            GameProcess.Run("ArcadeTests.LostMatch");
+        }
+
+        internal static void LostMatch(Driver d)
+        {
+            StartArcade(d);
+            player me = Game1.gamers[0], opponent = Game1.gamers[1];
+            Assert.Equal("stickman", me.character);
+            Assert.Equal("bigguy", opponent.character);
+            Assert.True(opponent.AI);
+            DateTime fight = DateTime.Now;
+            d.WaitFor(GameState.Victory, 240);
+            Assert.True(Game1.single_player_Defeated);
+            Assert.True(opponent.WIN);
+            while (Game1.Gstate == GameState.Victory)
+                d.Press(Buttons.A);
+            Assert.Equal(GameState.Continue, Game1.Gstate);
+            d.Press(Buttons.A);
+            d.WaitFor(GameState.SelectScreen);
+            string scores = Path.Combine(Driver.SaveFolder, "highscores.sav");
+            Assert.True(File.GetLastWriteTime(scores) > fight);
+            Assert.Contains("Bob_9", File.ReadAllText(scores));
+        }
+
+        [Fact]
+        public void ThePauseMenuContinuesShowsMovesAndControllerAndQuitsAfterAsking()
+        {
+            GameProcess.Run("ArcadeTests.Pause");
+        }
+
+        internal static void Pause(Driver d)
+        {
+            StartArcade(d);
+            d.Press(Buttons.Start);
+            d.WaitFor(GameState.PauseMenu);
+            d.Press(Buttons.A);
+            d.WaitFor(GameState.PlayGame);
+            d.Press(Buttons.Start);
+            d.WaitFor(GameState.PauseMenu);
+            while (d.Game.startMenuPosition != 1)
+                d.Press(Buttons.DPadDown);
+            d.Press(Buttons.A);
+            d.Press(Buttons.B);
+            Assert.Equal(GameState.PauseMenu, Game1.Gstate);
+            while (d.Game.startMenuPosition != 2)
+                d.Press(Buttons.DPadDown);
+            d.Press(Buttons.A);
+            d.Press(Buttons.B);
+            Assert.Equal(GameState.PauseMenu, Game1.Gstate);
+            while (d.Game.startMenuPosition != 3)
+                d.Press(Buttons.DPadDown);
+            d.Press(Buttons.A);
+            Assert.True(d.Game.AskAgain);
+            d.Press(Buttons.B);
+            Assert.False(d.Game.AskAgain);
+            Assert.Equal(GameState.PauseMenu, Game1.Gstate);
+            while (d.Game.startMenuPosition != 3)
+                d.Press(Buttons.DPadDown);
+            d.Press(Buttons.A);
+            while (d.Game.startMenuPosition != 0)
+                d.Press(Buttons.DPadUp);
+            d.Press(Buttons.A);
+            d.WaitFor(GameState.StartScreen);
+        }
+
+        // Walks up to the opponent, left with one hit point, and punches until the KO ends the match.
+        internal static void KnockOut(Driver d, player me, player opponent)
+        {
+            opponent.health = 1;
+            d.WaitFor(() =>
+            {
+                d.Hold(PlayerIndex.One, 150, 0f, 0f, me.spriteX < opponent.spriteX ? Buttons.DPadRight : Buttons.DPadLeft);
+                d.Press(Buttons.X);
+                return opponent.KO;
+            }, "the KO", 90);
+            d.WaitFor(GameState.Victory, 30);
+        }
+
+        [Fact]
+        public void PaidArcadeAfterTheWholeRosterShowsTheEndingCreditsAndSaves()
+        {
+            string data = GameProcess.Run("ArcadeTests.WholeRoster");
+            string folder = Path.Combine(data, "SavedGames", "Battle-X");
+            Assert.Contains("<boolean>true</boolean>", File.ReadAllText(Path.Combine(folder, "gamesave.sav")));
+            Assert.Contains("<PlayerCharacterUsed>stickman</PlayerCharacterUsed>", File.ReadAllText(Path.Combine(folder, "highscores.sav")));
+        }
+
+        // The last opponent of the roster: the test starts the fight as the roster's eleventh.
+        internal static void WholeRoster(Driver d)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(true);
+            StartArcade(d);
+            Game1.roster_Position = 10;
+            KnockOut(d, Game1.gamers[0], Game1.gamers[1]);
+            while (Game1.Gstate == GameState.Victory)
+                d.Press(Buttons.A);
+            d.WaitFor(GameState.Ending);
+            Assert.Contains("stickman has beaten every opponent", d.Game.endingText);
+            d.Press(Buttons.Start);
+            d.WaitFor(GameState.Credits);
+            Assert.Contains("Thank you for playing", d.Game.endingText);
+            d.Press(Buttons.Start);
+            d.WaitFor(GameState.StartScreen);
+        }
+
+        [Fact]
+        public void FightRules()
+        {
+            GameProcess.Run("ArcadeTests.Rules");
+        }
+
+        // The special-move sequence fires the character's projectile, a block holds while RB is down,
+        // a punch that lands lowers the opponent's health, and a KO decides the winner.
+        internal static void Rules(Driver d)
+        {
+            StartArcade(d);
+            player me = Game1.gamers[0], opponent = Game1.gamers[1];
+            Thread.Sleep(2000);
+            d.WaitFor(() =>
+            {
+                foreach (Buttons[] step in new[] { new[] { Buttons.DPadDown }, new[] { Buttons.DPadDown, Buttons.DPadRight }, new[] { Buttons.DPadRight }, new[] { Buttons.DPadRight, Buttons.X } })
+                {
+                    GamePad.TestState[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 1f, step);
+                    Thread.Sleep(40);
+                }
+                GamePad.TestState[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, new Buttons[0]);
+                for (int i = 0; i < 20 && me.bullets.Count == 0; i++)
+                    Thread.Sleep(50);
+                Thread.Sleep(300);
+                return me.bullets.Count > 0 || me.p_count > 0;
+            }, "a fireball", 60);
+
+            GamePad.TestState[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, Buttons.RightShoulder);
+            d.WaitFor(() => me.player_state == action.block || me.player_state == action.airb, "a block", 10);
+            d.Hold(PlayerIndex.One, 10, 0f, 0f);
+            d.WaitFor(() => me.player_state != action.block, "the block to end", 10);
+
+            int health = opponent.health;
+            d.WaitFor(() =>
+            {
+                d.Hold(PlayerIndex.One, 150, 0f, 0f, me.spriteX < opponent.spriteX ? Buttons.DPadRight : Buttons.DPadLeft);
+                d.Press(Buttons.X);
+                return opponent.health < health;
+            }, "a punch to land", 90);
+
+            KnockOut(d, me, opponent);
+            Assert.True(me.WIN);
+            Assert.False(Game1.single_player_Defeated);
+            while (Game1.Gstate == GameState.Victory)
+                d.Press(Buttons.A);
+            d.WaitFor(() => Game1.Gstate == GameState.StartScreen || Game1.Gstate == GameState.StartMenu, "the title");
+        }
+    }
+}
