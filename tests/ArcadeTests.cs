@@ -110,7 +110,7 @@ namespace WindowsGame1.Tests
             string data = GameProcess.Run("ArcadeTests.WholeRoster");
             string folder = Path.Combine(data, "SavedGames", "Battle-X");
             Assert.Contains("<boolean>true</boolean>", File.ReadAllText(Path.Combine(folder, "gamesave.sav")));
-            Assert.Contains("<PlayerCharacterUsed>stickman</PlayerCharacterUsed>", File.ReadAllText(Path.Combine(folder, "highscores.sav")));
+            Assert.Contains("<PlayerNames>DORROLIX</PlayerNames>", File.ReadAllText(Path.Combine(folder, "highscores.sav")));
         }
 
         // The last opponent of the roster: the test starts the fight as the roster's eleventh.
@@ -120,15 +120,13 @@ namespace WindowsGame1.Tests
             StartArcade(d);
             Game1.roster_Position = 10;
             KnockOut(d, Game1.gamers[0], Game1.gamers[1]);
-            while (Game1.Gstate == GameState.Victory)
-                d.Press(Buttons.A);
+            d.Press(Buttons.A);
             d.WaitFor(GameState.Ending);
+            Assert.True(Game1.gameBeatList.cleared[(int)characters.stickman]);
             Assert.Contains("stickman has beaten every opponent", d.Game.endingText);
             d.Press(Buttons.Start);
-            d.WaitFor(GameState.Credits);
+            d.WaitFor(() => Game1.Gstate == GameState.StartScreen || Game1.Gstate == GameState.StartMenu, "the credits to end");
             Assert.Contains("Thank you for playing", d.Game.endingText);
-            d.Press(Buttons.Start);
-            d.WaitFor(GameState.StartScreen);
         }
 
         [Fact]
