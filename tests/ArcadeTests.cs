@@ -10,17 +10,10 @@ namespace WindowsGame1.Tests
 {
     public class ArcadeTests
     {
-        // Main menu, Arcade: join, pick the first character and colour, read the prelude, and fight.
         internal static void StartArcade(Driver d)
         {
-            d.ToMainMenu();
-            d.Press(Buttons.A);
-            d.WaitFor(GameState.SelectScreen);
-            while (!d.Game.s_screen.selector[0].active)
-                d.Press(Buttons.Start);
-            while (Game1.Gstate == GameState.SelectScreen || Game1.Gstate == GameState.LoadPrelude || Game1.Gstate == GameState.Prelude)
-                d.Press(Buttons.A);
-            d.WaitFor(GameState.PlayGame);
+            d.Choose(0);
+            d.JoinAndFight();
         }
 
         [Fact]
@@ -91,13 +84,20 @@ namespace WindowsGame1.Tests
             d.WaitFor(GameState.StartScreen);
         }
 
-        // Walks up to the opponent, left with one hit point, and punches until the KO ends the match.
+        // Walks (and jumps) up to the opponent, left with one hit point, and punches until the KO ends the
+        // match; the test keeps the player's own health up so that the AI cannot win first.
         internal static void KnockOut(Driver d, player me, player opponent)
         {
-            opponent.health = 1;
+            bool jump = false;
             d.WaitFor(() =>
             {
-                d.Hold(PlayerIndex.One, 150, 0f, 0f, me.spriteX < opponent.spriteX ? Buttons.DPadRight : Buttons.DPadLeft);
+                opponent.health = Math.Min(opponent.health, 1);
+                me.health = 100;
+                Buttons toward = me.spriteX < opponent.spriteX ? Buttons.DPadRight : Buttons.DPadLeft;
+                if (jump = !jump)
+                    d.Hold(PlayerIndex.One, 150, 0f, 0f, toward);
+                else
+                    d.Hold(PlayerIndex.One, 150, 0f, 0f, toward, Buttons.DPadUp);
                 d.Press(Buttons.X);
                 return opponent.KO;
             }, "the KO", 90);
@@ -113,14 +113,18 @@ namespace WindowsGame1.Tests
             Assert.Contains("<PlayerNames>DORROLIX</PlayerNames>", File.ReadAllText(Path.Combine(folder, "highscores.sav")));
         }
 
-        // The last opponent of the roster: the test starts the fight as the roster's eleventh.
+        // Every fighter of the roster in turn, each beaten by a KO.
         internal static void WholeRoster(Driver d)
         {
             Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(true);
             StartArcade(d);
-            Game1.roster_Position = 10;
-            KnockOut(d, Game1.gamers[0], Game1.gamers[1]);
-            d.Press(Buttons.A);
+            foreach (string fighter in Game1.arcade_Roster)
+            {
+                d.WaitFor(() => Game1.Gstate == GameState.PlayGame && Game1.gamers[1].character == fighter, fighter);
+                KnockOut(d, Game1.gamers[0], Game1.gamers[1]);
+                while (Game1.Gstate == GameState.Victory)
+                    d.Press(Buttons.A);
+            }
             d.WaitFor(GameState.Ending);
             Assert.True(Game1.gameBeatList.cleared[(int)characters.stickman]);
             Assert.Contains("stickman has beaten every opponent", d.Game.endingText);

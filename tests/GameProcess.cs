@@ -120,6 +120,25 @@ namespace WindowsGame1.Tests
             WaitFor(GameState.StartMenu);
         }
 
+        public void Choose(int mainMenuPosition)
+        {
+            ToMainMenu();
+            while (Game.startMenuPosition != mainMenuPosition)
+                Press(Buttons.DPadDown);
+            Press(Buttons.A);
+        }
+
+        // On the select screen: player one joins, picks the first character and colour, reads the prelude.
+        public void JoinAndFight()
+        {
+            WaitFor(GameState.SelectScreen);
+            while (!Game.s_screen.selector[0].active)
+                Press(Buttons.Start);
+            while (Game1.Gstate == GameState.SelectScreen || Game1.Gstate == GameState.LoadPrelude || Game1.Gstate == GameState.Prelude)
+                Press(Buttons.A);
+            WaitFor(GameState.PlayGame);
+        }
+
         public void Press(params Buttons[] buttons)
         {
             Press(PlayerIndex.One, buttons);

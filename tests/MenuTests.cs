@@ -34,10 +34,7 @@ namespace WindowsGame1.Tests
 
         internal static void HowToPlay(Driver d)
         {
-            d.ToMainMenu();
-            while (d.Game.startMenuPosition != 4)
-                d.Press(Buttons.DPadDown);
-            d.Press(Buttons.A);
+            d.Choose(4);
             d.WaitFor(GameState.HowToPlay);
             Assert.Contains("HOW TO PLAY", d.Game.endingText);
             float top = d.Game.creditPos;

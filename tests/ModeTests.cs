@@ -9,15 +9,6 @@ namespace WindowsGame1.Tests
 {
     public class ModeTests
     {
-        internal static void ChooseFromMainMenu(Driver d, int position)
-        {
-            d.ToMainMenu();
-            while (d.Game.startMenuPosition != position)
-                d.Press(Buttons.DPadDown);
-            d.Press(Buttons.A);
-            d.WaitFor(GameState.SelectScreen);
-        }
-
         [Fact]
         public void VersusTwoPlayersFightATimedMatchAndTheTimerDecides()
         {
@@ -26,7 +17,8 @@ namespace WindowsGame1.Tests
 
         internal static void Versus(Driver d)
         {
-            ChooseFromMainMenu(d, 1);
+            d.Choose(1);
+            d.WaitFor(GameState.SelectScreen);
             var select = d.Game.s_screen;
             while (!select.selector[0].active)
                 d.Press(PlayerIndex.One, Buttons.Start);
@@ -74,12 +66,8 @@ namespace WindowsGame1.Tests
         internal static void Assault(Driver d)
         {
             Guide.SetPaidForTest(true);
-            ChooseFromMainMenu(d, 2);
-            while (!d.Game.s_screen.selector[0].active)
-                d.Press(Buttons.Start);
-            while (Game1.Gstate == GameState.SelectScreen || Game1.Gstate == GameState.LoadPrelude || Game1.Gstate == GameState.Prelude)
-                d.Press(Buttons.A);
-            d.WaitFor(GameState.PlayGame);
+            d.Choose(2);
+            d.JoinAndFight();
             Assert.Equal(GameType.TeamVS, Game1.Gtype);
             Assert.False(Game1.gamers[0].AI);
             Assert.Equal(3, Game1.gamers.Skip(1).Count(p => p.active && p.AI));
@@ -94,12 +82,8 @@ namespace WindowsGame1.Tests
         internal static void Practice(Driver d)
         {
             Guide.SetPaidForTest(true);
-            ChooseFromMainMenu(d, 3);
-            while (!d.Game.s_screen.selector[0].active)
-                d.Press(Buttons.Start);
-            while (Game1.Gstate == GameState.SelectScreen || Game1.Gstate == GameState.LoadPrelude || Game1.Gstate == GameState.Prelude)
-                d.Press(Buttons.A);
-            d.WaitFor(GameState.PlayGame);
+            d.Choose(3);
+            d.JoinAndFight();
             Assert.Equal(GameType.Practice, Game1.Gtype);
             player bot = Game1.Bots.Single();
             Assert.True(bot.AI);

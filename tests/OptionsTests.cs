@@ -11,10 +11,7 @@ namespace WindowsGame1.Tests
         internal static void OpenOptions(Driver d)
         {
             Guide.SetPaidForTest(true);
-            d.ToMainMenu();
-            while (d.Game.startMenuPosition != 5)
-                d.Press(Buttons.DPadDown);
-            d.Press(Buttons.A);
+            d.Choose(5);
             d.WaitFor(GameState.Options);
         }
 
