@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using WindowsGame1;
 using Xunit;
@@ -179,6 +182,53 @@ namespace WindowsGame1.Tests
             while (Game1.Gstate == GameState.Victory)
                 d.Press(Buttons.A);
             d.WaitFor(() => Game1.Gstate == GameState.StartScreen || Game1.Gstate == GameState.StartMenu, "the title");
+        }
+
+        [Fact]
+        public void ProjectilesAndSpritesKeepTheirOwnStateTintAndPlace()
+        {
+            GameProcess.Run("ArcadeTests.Sprites");
+        }
+
+        // Two projectiles of one class (two players, or ant's four stars) each animate on their own; a sprite
+        // takes its texture from every Load, is drawn in the tint it is given and spins about its own place.
+        internal static void Sprites(Driver d)
+        {
+            d.ToMainMenu();
+            GraphicsDevice device = Game1.graphics.GraphicsDevice;
+            ContentManager content = Game1.content;
+            var tick = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(500));
+
+            star exploding = new star("star", 1.5f, 3, 10, 30, 150, ProjectileType.star, 0), flying = new star("star", 1.5f, 3, 10, 30, 150, ProjectileType.star, 1);
+            exploding.LoadTextures(device, ref content);
+            flying.LoadTextures(device, ref content);
+            exploding.Fire(new Rectangle(0, 0, 100, 100), 0f, true, false, false);
+            exploding.ExplodeProjectile();
+            flying.Fire(new Rectangle(0, 0, 100, 100), 0f, true, false, false);
+            for (int i = 0; i < 10; i++)
+                exploding.Update(ref tick);
+            Assert.Equal(projectile.paction.dead, exploding.projectile_state);
+            Assert.Equal(projectile.paction.live, flying.projectile_state);
+            foreach (Type shot in new[] { typeof(stone), typeof(cube) })
+            {
+                FieldInfo animation = shot.GetField("projectile1", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+                Assert.NotSame(animation.GetValue(Activator.CreateInstance(shot)), animation.GetValue(Activator.CreateInstance(shot)));
+            }
+            Assert.Equal("rock", new projectile(device, ref content, 1, "rock").pname);
+
+            string fireball = "Content\\graphics\\fx\\fireball\\textures\\fireball";
+            var plain = new AnimatedTexture();
+            plain.Load(device, ref content, fireball, 6, 3, 3, TextureType.Continuous);
+            Assert.NotNull(plain.quadEffect.Texture);
+
+            var spinning = new AnimatedTexture();
+            spinning.Load(device, ref content, fireball, 6, 3, 3, TextureType.Continuous, Color.White, Vector2.Zero, 2f);
+            bool hurt = false;
+            spinning.Update(ref hurt, ref tick);
+            Assert.NotEqual(0f, spinning.rotation);
+            d.GameThread.Run(() => spinning.DrawFrame(null, new Rectangle(100, 50, 40, 40), SpriteEffects.None, Color.Red));
+            Assert.Equal(Color.Red.ToVector3(), spinning.quadEffect.DiffuseColor);
+            Assert.Equal(new Vector3(120, -50, 0), spinning.quadEffect.World.Translation);
         }
     }
 }

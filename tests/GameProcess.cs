@@ -51,6 +51,7 @@ namespace WindowsGame1.Tests
             using (var game = new Game1())
             {
                 var driver = new Driver(game);
+                game.Components.Add(driver.GameThread);
                 Exception error = null;
                 var script = new Thread(() =>
                 {
@@ -73,7 +74,9 @@ namespace WindowsGame1.Tests
         public readonly Game1 Game;
         public volatile bool Exited;
 
-        public Driver(Game1 game) { Game = game; }
+        public readonly GameThread GameThread;
+
+        public Driver(Game1 game) { Game = game; GameThread = new GameThread(game); }
 
         public static string SaveFolder
         {
@@ -142,6 +145,32 @@ namespace WindowsGame1.Tests
         public void Press(params Buttons[] buttons)
         {
             Press(PlayerIndex.One, buttons);
+        }
+    }
+
+    // Runs a test's code on the game's own thread, where MonoGame draws: the game draws this component last.
+    public class GameThread : DrawableGameComponent
+    {
+        readonly System.Collections.Concurrent.ConcurrentQueue<Action> work = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+        public GameThread(Game game) : base(game) { }
+
+        public void Run(Action action)
+        {
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            work.Enqueue(() => { try { action(); } catch (Exception e) { error = e; } finally { done.Set(); } });
+            if (!done.Wait(60000))
+                throw new TimeoutException("waiting for the game's thread");
+            if (error != null)
+                throw new Exception("on the game's thread", error);
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            Action action;
+            while (work.TryDequeue(out action))
+                action();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using WindowsGame1;
@@ -84,6 +85,13 @@ namespace WindowsGame1.Tests
             d.WaitFor(GameState.GameOffer);
             d.Press(Buttons.B);
             d.WaitFor(() => d.Exited, "the game to end");
+        }
+
+        [Fact]
+        public void AMenuEntryMadeWithItsColoursKeepsItsText()
+        {
+            Assert.Equal("Versus Timer:", new menu_element("Versus Timer:", 0, 0, Color.White).text);
+            Assert.Equal("Versus Timer:", new menu_element("Versus Timer:", 0, 0, Color.White, Color.Lime).text);
         }
     }
 }

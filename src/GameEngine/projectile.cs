@@ -220,7 +220,7 @@ namespace WindowsGame1
 
     class star : projectile
     {
-        private static AnimatedTexture projectile1 = new AnimatedTexture();  
+        private AnimatedTexture projectile1 = new AnimatedTexture();  
         public star()
             : base()
         {

@@ -76,6 +76,7 @@ namespace WindowsGame1
                 quadEffect.View = Game1.viewMatrix;
                 quadEffect.Projection = Game1.projectionMatrix;
                 quadEffect.TextureEnabled = true;
+                quadEffect.Texture = myTexture;
                 quadEffect.Alpha = 1;
             }
             catch (Exception e)
@@ -260,7 +261,7 @@ namespace WindowsGame1
                     FrameHeight * (CurrentFrame / (int)dimention.X),
                     FrameWidth, FrameHeight);
 
-            DrawQuad(ref myTexture, ref screenpos, ref sourcerect, ref face, ref tint);
+            DrawQuad(ref myTexture, ref screenpos, ref sourcerect, ref face, ref newtint);
         }
 
         public void DrawFrame(SpriteBatch Batch, Rectangle screenpos, SpriteEffects face, Color newtint, int x, int y, ref Quad quad, ref BasicEffect quadEffect)
@@ -272,7 +273,7 @@ namespace WindowsGame1
                     FrameHeight * (CurrentFrame / (int)dimention.X),
                     FrameWidth, FrameHeight);
 
-            DrawQuad(ref myTexture, ref screenpos, ref sourcerect, ref face, ref tint);
+            DrawQuad(ref myTexture, ref screenpos, ref sourcerect, ref face, ref newtint);
         }
 
         public void DrawFrame(SpriteBatch Batch, Rectangle screenpos, SpriteEffects face, Color newtint, bool shadow)
@@ -344,7 +345,7 @@ namespace WindowsGame1
             try
             {
                 quad.SetSize(screenpos.Width, screenpos.Height, face, new Vector2((float)source.X / (float)myTex.Width, (float)source.Y / (float)myTex.Height), new Vector2((source.X + source.Width) / (float)myTex.Width, ((source.Y + source.Height) / (float)myTex.Height)));
-                quadEffect.World = Matrix.CreateTranslation(new Vector3(screenpos.X + Math.Abs(screenpos.Width / 2), -screenpos.Y, 0)) * Matrix.CreateRotationZ(rotation);
+                quadEffect.World = Matrix.CreateRotationZ(rotation) * Matrix.CreateTranslation(new Vector3(screenpos.X + Math.Abs(screenpos.Width / 2), -screenpos.Y, 0));
                 quadEffect.View = Game1.viewMatrix;
                 quadEffect.DiffuseColor = quadColor.ToVector3();
                 foreach (EffectPass pass in quadEffect.CurrentTechnique.Passes)
@@ -362,7 +363,7 @@ namespace WindowsGame1
         public void DrawQuad(ref Texture2D myTex, ref Rectangle screenpos, ref Rectangle source, ref SpriteEffects face, float alpha, ref Color myShadowColor)
         {
             quad.SetSize(screenpos.Width, screenpos.Height, face, new Vector2((float)source.X / (float)myTex.Width, (float)source.Y / (float)myTex.Height), new Vector2((source.X + source.Width) / (float)myTex.Width, ((source.Y + source.Height) / (float)myTex.Height)));
-            quadEffect.World = Matrix.CreateTranslation(new Vector3(screenpos.X + Math.Abs(screenpos.Width / 2), -screenpos.Y, 0)) * Matrix.CreateRotationZ(rotation);
+            quadEffect.World = Matrix.CreateRotationZ(rotation) * Matrix.CreateTranslation(new Vector3(screenpos.X + Math.Abs(screenpos.Width / 2), -screenpos.Y, 0));
             quadEffect.View = Game1.viewMatrix;
             quadEffect.Alpha = alpha;
             quadEffect.DiffuseColor = myShadowColor.ToVector3();

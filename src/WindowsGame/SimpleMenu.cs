@@ -70,6 +70,7 @@ namespace WindowsGame1
 
         public menu_element(string labelTextint, int x, int y,Color new_Color)
         {
+            text = labelTextint;
             this.x = x;
             this.y = y;
             foreColor = new_Color;
@@ -77,6 +78,7 @@ namespace WindowsGame1
 
         public menu_element(string labelTextint, int x, int y, Color new_Color, Color newSelColor)
         {
+            text = labelTextint;
             this.x = x;
             this.y = y;
             foreColor = new_Color;

@@ -13,7 +13,7 @@ namespace WindowsGame1
     {
 
 
-        static AnimatedTexture projectile1 = new AnimatedTexture();
+        AnimatedTexture projectile1 = new AnimatedTexture();
 
         public stone()
         {

@@ -12,7 +12,7 @@ namespace WindowsGame1
         #region Field declarations
 
         //New data
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
         #endregion
 
         #region Constructor

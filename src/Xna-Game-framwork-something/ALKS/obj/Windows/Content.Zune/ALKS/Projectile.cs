@@ -117,6 +117,7 @@ namespace WindowsGame1
 
         public projectile(GraphicsDevice device,ref ContentManager content,int speed,string location)
         {
+            pname = location;
             MaxSpeed = speed;
             LoadTextures(device, ref content);
             scalingXfactor = (int)(scaleX * 0.1);
