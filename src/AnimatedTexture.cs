@@ -283,13 +283,13 @@ namespace WindowsGame1
                 FrameWidth = myTexture.Width / (int)dimention.X;
                 FrameHeight = myTexture.Height / (int)dimention.Y;
 
-                int xxx = (FrameHeight * (CurrentFrame / (int)dimention.X));
+                int sourceY = (FrameHeight * (CurrentFrame / (int)dimention.X));
 
                 if (dimention.Y == 1)
-                    xxx = 0;
+                    sourceY = 0;
 
                 Rectangle sourcerect = new Rectangle(FrameWidth * (CurrentFrame % (int)dimention.X),
-                        xxx,
+                        sourceY,
                         FrameWidth, FrameHeight);
 
                 if (shadow)

@@ -30,8 +30,8 @@ namespace WindowsGame1
         private const int blue = 0;
         public static float GRAVITY = NORMAL_GRAVITY;
         public static float FRICTION = 2.0f;
-        public static bool threadLoadDone = false;
-        public static bool threadLoadDone1 = false;
+        public static bool charactersLoaded = false;
+        public static bool resourcesLoaded = false;
         public static bool firstSelected = false;
         public static bool sModeUnlocked = false;
         public static bool superModeON = false;
@@ -78,7 +78,7 @@ namespace WindowsGame1
         public static bool SuperON = false;
 
         bool GameSaveRequested = false;
-        bool DoneCrap = false;
+        bool GameSaveReady = false;
 
         //Textures Animations (shared resources
         public static List<AnimatedTexture[]> charData = new List<AnimatedTexture[]>();
@@ -88,7 +88,7 @@ namespace WindowsGame1
         public static List<Texture2D> char_actions = new List<Texture2D>();
 
         public string gamerTAG = "DORROLIX";
-        public string myString = "DORROLIX";
+        public string highScoreName = "DORROLIX";
         bool trial = false;
         bool marketPlaceDone = true;
         bool HowToPlay = false;
@@ -332,7 +332,7 @@ namespace WindowsGame1
         public static Texture2D backdrop;
 
         #region TextureTextures
-        Texture2D logoimage, pausedimage, selectscreen;
+        Texture2D logoimage, pausedimage, selectscreenimage;
         Texture2D gameinfo;
 
         public static Texture2D hitFXTexture;
@@ -341,15 +341,15 @@ namespace WindowsGame1
         public Texture2D ending; 
         #endregion Texture Textures
         #region Threads
-        public static Thread myThread = null;
-        public static Thread myThread2 = null;
+        public static Thread resourceThread = null;
+        public static Thread characterThread = null;
         #endregion Threads
         SpriteBatch TitleBatch, ForegroundBatch, PlaygroundBatch, BackgroundBatch;
 
         /** If the game won starts the winner animation and priming timers */
         public static bool match_victory = false;
         public PlayerIndex winner;
-        public static platforms p1 = new platforms();
+        public static platforms levelPlatforms = new platforms();
         /*
          * So for time related stuff just use gtimer objects stating what number 
          * you want it to countdown to - 3000 - remember this is milliseconds
@@ -536,7 +536,7 @@ namespace WindowsGame1
 
                     dataPercent += ((1.0f / (11.0f)) * 80.0f);
                 }
-                threadLoadDone = true;
+                charactersLoaded = true;
             }
             catch (Exception e)
             {
@@ -603,9 +603,9 @@ namespace WindowsGame1
                 playCamera = new Camera(graphics.GraphicsDevice.Viewport, totalview, new Rectangle(0, 0, screenwidth, screenheight));
 
 
-                myThread = new Thread(LoadResources);
-                myThread2 = new Thread(LoadAllCharacters);
-                myThread.Start();
+                resourceThread = new Thread(LoadResources);
+                characterThread = new Thread(LoadAllCharacters);
+                resourceThread.Start();
                 
             }
 
@@ -686,7 +686,7 @@ namespace WindowsGame1
 
                 quadVertexDec1 = VertexPositionNormalTexture.VertexDeclaration;
 
-                threadLoadDone1 = true;
+                resourcesLoaded = true;
                
             }
             catch (Exception e)
@@ -1312,32 +1312,32 @@ namespace WindowsGame1
         #endregion
         void OnShowKeyboardInputSubmit(IAsyncResult result)
         {
-            myString = Guide.EndShowKeyboardInput(result);
+            highScoreName = Guide.EndShowKeyboardInput(result);
             try
             {
-                if (myString == null) myString = "";
-                if (myString.Length > 10) myString = myString.Substring(0,10);
-                char[] t = myString.ToCharArray();
+                if (highScoreName == null) highScoreName = "";
+                if (highScoreName.Length > 10) highScoreName = highScoreName.Substring(0,10);
+                char[] t = highScoreName.ToCharArray();
                 for (int i = 0; i < t.Length; i++)
                 {
                     if (t[i] < 32 || t[i] > 126)
                         t[i] = '?';
                 }
-                myString = "";
+                highScoreName = "";
                 foreach (char t2 in t)
-                    myString += t2;
-                SaveGameData2 t1 = new SaveGameData2();
-                t1.PlayerNames = myString;
-                t1.PlayerCharacterUsed = gamers[0].character;
-                t1.PlayerScores = gamers[0].score_total;
-                gameDatum.Add(t1);
+                    highScoreName += t2;
+                SaveGameData2 entry = new SaveGameData2();
+                entry.PlayerNames = highScoreName;
+                entry.PlayerCharacterUsed = gamers[0].character;
+                entry.PlayerScores = gamers[0].score_total;
+                gameDatum.Add(entry);
 
                 gameDatum.Sort(delegate(SaveGameData2 s1, SaveGameData2 s2) { return s1.PlayerScores.CompareTo(s2.PlayerScores); });
                 gameDatum.Reverse();
                 gameDatum.RemoveAt(10);
 
 
-                DoneCrap = true;
+                GameSaveReady = true;
 
             }
             catch (Exception e)
@@ -1355,12 +1355,12 @@ namespace WindowsGame1
                 add = true;
             if (add)
             {
-                result2 = Guide.BeginShowKeyboardInput(gamers[0].player_num, "Top Ten Entry", "Please enter your name (only first 8 characters will be accepted)", myString, new AsyncCallback(OnShowKeyboardInputSubmit), null);
+                result2 = Guide.BeginShowKeyboardInput(gamers[0].player_num, "Top Ten Entry", "Please enter your name (only first 8 characters will be accepted)", highScoreName, new AsyncCallback(OnShowKeyboardInputSubmit), null);
 
             }
             else
             {
-                DoneCrap = true;
+                GameSaveReady = true;
             }
         }
         public void SaveHighScoreData()
@@ -1425,7 +1425,7 @@ namespace WindowsGame1
 
            
             bool start = gamers[veryFirst].controller_state[(int)control.start], StartRelease = gamers[veryFirst].StartReleased;
-            bool b = gamers[veryFirst].controller_state[(int)control.a], Rb = gamers[veryFirst].Areleased;
+            bool a = gamers[veryFirst].controller_state[(int)control.a], ARelease = gamers[veryFirst].Areleased;
             bool sRB;
 
             #region CHANGING PLAYER FOR CONTROLLER - TEMPORARY FIX 
@@ -1472,10 +1472,10 @@ namespace WindowsGame1
             switch (Gstate)
             {
                 case GameState.Booting:
-                    if (timeOut && threadLoadDone1)
+                    if (timeOut && resourcesLoaded)
                     {
                         //thread to load all character textuers
-                        myThread2.Start();
+                        characterThread.Start();
                         try
                         {
                            gamers[0].StartReleased = false; 
@@ -1514,7 +1514,7 @@ namespace WindowsGame1
                     PlayMusic(ref gmusic, bg_name);
 
                     matchTimer.Update(ref gameTime);
-                    p1.Update();
+                    levelPlatforms.Update();
                     playCamera.Update(ref gamers);
                     if (matchTimer.TimerDone())
                     {
@@ -1552,12 +1552,12 @@ namespace WindowsGame1
                 case GameState.Prelude:
                     PlayMusic(ref emusic, "story");
                     if ((start && StartRelease == true)
-                        || (b && Rb == true))
+                        || (a && ARelease == true))
                     {
                       
                         PlaySound(ref selected, "selected",ref SBank);
                         PlayMusic(ref smusic, "selmusic");
-                        b = false;
+                        a = false;
                         Gstate = GameState.Loading;
                         TimeOutLimit = 5000;
                         timeoutCount = 0;
@@ -1607,14 +1607,14 @@ namespace WindowsGame1
                             for (int i = 0; i < gamers.Length; i++)
                                 if (gamers[i].active)
                                 {
-                                    p1.OnCollision(ref gamers[i]);
+                                    levelPlatforms.OnCollision(ref gamers[i]);
                                     if (gamers[i].KO && !gamers[i].TAG)
                                     {
                                         gamers[i].TAG = true;
                                         num_playing--;
                                     }
                                 }
-                            p1.Update();
+                            levelPlatforms.Update();
 
                             playCamera.Update(ref gamers);
 
@@ -1748,7 +1748,7 @@ namespace WindowsGame1
                     if (gmusic.IsPlaying)
                         gmusic.Pause();
                     t1.Update(ref gameTime);
-                    b = gamers[StartPressedPlayerNum].controller_state[(int)control.a] && gamers[StartPressedPlayerNum].Areleased;
+                    a = gamers[StartPressedPlayerNum].controller_state[(int)control.a] && gamers[StartPressedPlayerNum].Areleased;
                     bool back = gamers[StartPressedPlayerNum].currentState.Buttons.B == ButtonState.Pressed && gamers[StartPressedPlayerNum].Breleased;
                     #region CHECK VERTICAL
                     bool up = gamers[StartPressedPlayerNum].controller_state[(int)control.dup] || gamers[StartPressedPlayerNum].controller_state[(int)control.up];
@@ -1763,18 +1763,18 @@ namespace WindowsGame1
                         {
 
                             t1.StartTimer();
-                            int tpo = 3;
+                            int lastPosition = 3;
                             if (Gtype == GameType.Practice)
-                                tpo = 5;
-                            if (AskAgain) tpo = 1;
+                                lastPosition = 5;
+                            if (AskAgain) lastPosition = 1;
                             if (up)
                                 startMenuPosition--;
                             else if (down)
                                 startMenuPosition++;
                             if (startMenuPosition < 0)
                                 startMenuPosition = 0;
-                            else if (startMenuPosition > tpo)
-                                startMenuPosition = tpo;
+                            else if (startMenuPosition > lastPosition)
+                                startMenuPosition = lastPosition;
                             if (oldStartMenu != startMenuPosition)
                                 PlaySound(ref menu_Selection, "menu", ref SBank);
                         }
@@ -1811,7 +1811,7 @@ namespace WindowsGame1
                         }
                         gamers[StartPressedPlayerNum].Breleased = false;
                     }
-                    if (b)
+                    if (a)
                     {
                         if(!showController && !ShowMoves)
                             PlaySound(ref selected, "selected",ref SBank);
@@ -1926,7 +1926,7 @@ namespace WindowsGame1
                     {
                         case GameType.Versus:
                             t1.Update(ref gameTime);
-                            b = gamers[(int)winner].controller_state[(int)control.a] && gamers[(int)winner].Areleased;
+                            a = gamers[(int)winner].controller_state[(int)control.a] && gamers[(int)winner].Areleased;
                             up = gamers[(int)winner].controller_state[(int)control.dup] || gamers[(int)winner].controller_state[(int)control.up];
                             down = gamers[(int)winner].controller_state[(int)control.ddown] || gamers[(int)winner].controller_state[(int)control.down];
                             
@@ -1934,7 +1934,7 @@ namespace WindowsGame1
                             if(t1.TimerDone())
                             {
                                 t1.StartTimer();
-                                if(b)
+                                if(a)
                                 {
                                     if(Guide.IsTrialMode)
                                         Gstate = GameState.QuitToMain;
@@ -1947,8 +1947,8 @@ namespace WindowsGame1
                         case GameType.TeamVS:
                         case GameType.Single:
                             t1.Update(ref gameTime);
-                            b = b && Rb;
-                            if(b)
+                            a = a && ARelease;
+                            if(a)
                             {
                                 PlaySound(ref menu_Selection, "selected", ref SBank);
                                 gamers[veryFirst].Areleased = false;
@@ -1992,7 +1992,7 @@ namespace WindowsGame1
                     }
                     break;
                 case GameState.Continue:
-                    b = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
+                    a = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
                     if (gmusic.IsPlaying)
                         gmusic.Stop(AudioStopOptions.Immediate);
                     matchTimer.Update(ref gameTime);
@@ -2001,7 +2001,7 @@ namespace WindowsGame1
                     down = gamers[veryFirst].controller_state[(int)control.ddown] || gamers[veryFirst].controller_state[(int)control.down];
                     if (t1.TimerDone() && !Guide.IsVisible)
                     {
-                        int ttr = startMenuPosition;
+                        int oldPosition = startMenuPosition;
                         t1.StartTimer();
                         if (up)
                             startMenuPosition--;
@@ -2011,21 +2011,21 @@ namespace WindowsGame1
                             startMenuPosition = 0;
                         else if (startMenuPosition > 1)
                             startMenuPosition = 1;
-                        if(ttr != startMenuPosition)
+                        if(oldPosition != startMenuPosition)
                             PlaySound(ref menu_Selection, "menu", ref SBank);
                         for (int i = 0; i < myStartMenu[0].Count; i++)
                             myStartMenu[0][i].Update(startMenuPosition, ref gameTime);
                     }
-                    if (b)
+                    if (a)
                     {
                         PlaySound(ref menu_Selection, "selected",ref SBank);
                         if(!Guide.IsVisible)
                             SaveHighScore();
                         gamers[0].Areleased = false;
                     }
-                    if(DoneCrap && !Guide.IsVisible)
+                    if(GameSaveReady && !Guide.IsVisible)
                     {
-                        DoneCrap = false;
+                        GameSaveReady = false;
                         SaveHighScoreData();
                        
                         switch (startMenuPosition)
@@ -2058,9 +2058,9 @@ namespace WindowsGame1
                     quadEffect.Texture = gameinfo;
                     quadEffect.View = viewMatrix;
                      
-                    if (timeOut || ((start && StartRelease != false) || (b && Rb != false)) && threadLoadDone)
+                    if (timeOut || ((start && StartRelease != false) || (a && ARelease != false)) && charactersLoaded)
                     {
-                        if((start && StartRelease == true) || (b && Rb == true))
+                        if((start && StartRelease == true) || (a && ARelease == true))
                             PlaySound(ref selected, "selected",ref SBank);
                         player1.StartReleased = false;
                         endingText = DoOpenFile(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation + "\\Content\\text\\mainStory.txt");
@@ -2075,9 +2075,9 @@ namespace WindowsGame1
                     break;
                 case GameState.Intro:
 
-                    if (timeOut || (start && StartRelease != false) || (b && Rb != false))
+                    if (timeOut || (start && StartRelease != false) || (a && ARelease != false))
                     {
-                        if ((start && StartRelease == true) || (b && Rb == true))
+                        if ((start && StartRelease == true) || (a && ARelease == true))
                             PlaySound(ref selected, "selected",ref SBank);
                         player1.StartReleased = false;
                         Gstate = GameState.StartScreen;
@@ -2092,8 +2092,8 @@ namespace WindowsGame1
                         try
                         {
                             back = gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed && gamers[veryFirst].Breleased;
-                            b = gamers[veryFirst].currentState.Buttons.A == ButtonState.Pressed;
-                            Rb = gamers[veryFirst].Areleased;
+                            a = gamers[veryFirst].currentState.Buttons.A == ButtonState.Pressed;
+                            ARelease = gamers[veryFirst].Areleased;
                             /** play the startscreen */
 
                             if (emusic.IsPlaying)
@@ -2107,7 +2107,7 @@ namespace WindowsGame1
                                 ending = content.Load<Texture2D>("Content\\graphics\\select\\" + arcade_Roster[bios_Pos]);
                                 endingText = DoOpenFile(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation + "\\Content\\text\\bios\\" + arcade_Roster[bios_Pos] + "_bios.txt");
                             }
-                            else if ((start && StartRelease != false) || (b && Rb != false))
+                            else if ((start && StartRelease != false) || (a && ARelease != false))
                             {
                                 PlaySound(ref selected, "selected", ref SBank);
                                 gamers[veryFirst].StartReleased = false;
@@ -2135,7 +2135,7 @@ namespace WindowsGame1
                                         wait = true;
                                     }
                                     else
-                                        DoneCrap = true;
+                                        GameSaveReady = true;
                                     
                                     #endregion
                                 }
@@ -2180,13 +2180,13 @@ namespace WindowsGame1
                                         if (!signedIn)
                                             askStorage = true;
                                         else
-                                            DoneCrap = true;
+                                            GameSaveReady = true;
                                         #endregion
                                     }
                                     else
                                     {
                                         wait = false;
-                                        if (b && Rb != false)
+                                        if (a && ARelease != false)
                                         {
                                             gamers[veryFirst].Areleased = false;
                                             STORAGE_SELECTED = true;
@@ -2194,7 +2194,7 @@ namespace WindowsGame1
                                             wait = false;
                                             askStorage = false;
                                             signIN = false;
-                                            DoneCrap = false;
+                                            GameSaveReady = false;
                                             Gstate = GameState.StartMenu;
                                             break;
                                         }
@@ -2210,7 +2210,7 @@ namespace WindowsGame1
                                 #endregion
                                 }
                             }
-                            if (DoneCrap && !Guide.IsVisible && !STORAGE_SELECTED)
+                            if (GameSaveReady && !Guide.IsVisible && !STORAGE_SELECTED)
                             {
                                 wait = false;
                                 try
@@ -2233,14 +2233,14 @@ namespace WindowsGame1
                                             device = Guide.EndShowStorageDeviceSelector(result);
                                             if (device == null)
                                             {
-                                                DoneCrap = false;
+                                                GameSaveReady = false;
                                                 STORAGE_SELECTED = true;
                                                 GenerateData();
                                             }
                                             else
                                             if (device.IsConnected)
                                             {
-                                                DoneCrap = false;
+                                                GameSaveReady = false;
                                                 STORAGE_SELECTED = true;
                                                 Gstate = GameState.StartMenu;
 
@@ -2283,7 +2283,7 @@ namespace WindowsGame1
                             timeoutCount = 0;
                             timeOut = false;
                         }
-                        else if ((start && StartRelease != false) || (b && Rb != false))
+                        else if ((start && StartRelease != false) || (a && ARelease != false))
                         {
                             PlaySound(ref menu_Selection, "selected",ref SBank);
                             gamers[veryFirst].StartReleased = false;
@@ -2308,7 +2308,7 @@ namespace WindowsGame1
                             startscreenCue.Stop(AudioStopOptions.Immediate);
                             PlaySound(ref logoCue, "logo");
                         }
-                        else if ((start && StartRelease != false) || (b && Rb != false))
+                        else if ((start && StartRelease != false) || (a && ARelease != false))
                         {
                             PlaySound(ref menu_Selection, "selected", ref SBank);
                             gamers[veryFirst].StartReleased = false;
@@ -2337,7 +2337,7 @@ namespace WindowsGame1
                     {
                         //DO CONGRATS SESSION
                         PlayMusic(ref emusic, "ending");                      
-                        if ((start && StartRelease != false) || (b && Rb != false))
+                        if ((start && StartRelease != false) || (a && ARelease != false))
                         {
                             player1.StartReleased = false;
                             if (emusic.IsPlaying)
@@ -2371,9 +2371,9 @@ namespace WindowsGame1
                                 SaveHighScore();
                             
                         }
-                        if(DoneCrap && !Guide.IsVisible)
+                        if(GameSaveReady && !Guide.IsVisible)
                         {
-                            DoneCrap = false;
+                            GameSaveReady = false;
                             SaveHighScoreData();
                             titleimage = content.Load<Texture2D>("Content\\graphics\\titlescreen");
                             creditsEnded = false;
@@ -2413,15 +2413,15 @@ namespace WindowsGame1
                             //load Fonts
                             gamefont = Content.Load<SpriteFont>("Linds");
                             //set the platforms width and add some to make allowance for walking off
-                            p1.SetBounds(new Rectangle(-totalview.Width, totalview.Height, totalview.Width, (int)level_floor));
+                            levelPlatforms.SetBounds(new Rectangle(-totalview.Width, totalview.Height, totalview.Width, (int)level_floor));
 
                             //load background plane - used to be a background here
                             LoadBackground();
-                            p1.CreatePlatforms(bg_name, ref content, new Rectangle(0, 0, (int)(totalview.Width * 300.0f / 1280.0f), (int)(totalview.Height * 1.0f / 24.0f)), platformNumber, (int)platformSeed, (int)platformOffset);
+                            levelPlatforms.CreatePlatforms(bg_name, ref content, new Rectangle(0, 0, (int)(totalview.Width * 300.0f / 1280.0f), (int)(totalview.Height * 1.0f / 24.0f)), platformNumber, (int)platformSeed, (int)platformOffset);
                             titleimage = content.Load<Texture2D>("Content\\backgrounds\\blue");
                             ready = SBank.GetCue("ready");
                             startMenuPosition = 0;
-                            while (!threadLoadDone)
+                            while (!charactersLoaded)
                                 PlayMusic(ref smusic, "selmusic");
                             
 
@@ -2437,11 +2437,11 @@ namespace WindowsGame1
                                     //Make them putting them where they belong
                                     gamers[i].SetBounds(totalview.Width, totalview.Height + totalview.Height / 2);
                                     gamers[i].comboOn = false;
-                                    int temp5;
+                                    int orientation;
                                         //move them based on count
-                                        if (i % 2 == 0) temp5 = 1;
-                                        else temp5 = -1;
-                                        gamers[i].SetPos((totalview.Width / (num_playing + 1)) * (i + 1) - (int)gamers[i].scaleX, view.Height / 2, temp5);
+                                        if (i % 2 == 0) orientation = 1;
+                                        else orientation = -1;
+                                        gamers[i].SetPos((totalview.Width / (num_playing + 1)) * (i + 1) - (int)gamers[i].scaleX, view.Height / 2, orientation);
                                     
 
                                     gamers[i].ClearAI();
@@ -2487,7 +2487,7 @@ namespace WindowsGame1
 
 
                             t1.Update(ref gameTime);
-                            b = b && Rb;
+                            a = a && ARelease;
                             bool m = gamers[veryFirst].controller_state[(int)control.x]&&gamers[veryFirst].Xreleased;
                             sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                          
@@ -2533,7 +2533,7 @@ namespace WindowsGame1
                                 ending = content.Load<Texture2D>("Content\\backgrounds\\offer");
                             }
 
-                            if (b)
+                            if (a)
                             {
                                 PlaySound(ref menu_Selection, "selected", ref SBank);
 
@@ -2645,9 +2645,9 @@ namespace WindowsGame1
                 #endregion StartMenu State
                 case GameState.ErrorPage:
                     PlayMusic(ref startscreenCue, "startscreen");
-                    b = b && Rb;
+                    a = a && ARelease;
                     sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
-                    if (b && !Guide.IsVisible)
+                    if (a && !Guide.IsVisible)
                     {
                         PlaySound(ref menu_Selection, "selected",ref SBank);
                         gamers[veryFirst].Areleased = false;
@@ -2665,7 +2665,7 @@ namespace WindowsGame1
                     break;
                 case GameState.GameOffer:
                     PlayMusic(ref startscreenCue, "startscreen");
-                    b = b && Rb;
+                    a = a && ARelease;
                     sRB = gamers[veryFirst].controller_state[(int)control.b] || gamers[veryFirst].controller_state[(int)control.back];
                     if (!marketPlaceDone && !Guide.IsVisible)
                     {
@@ -2676,7 +2676,7 @@ namespace WindowsGame1
                     }
                     else
                     {
-                        if (b)
+                        if (a)
                         {
                             try
                             {
@@ -2826,7 +2826,7 @@ namespace WindowsGame1
                     {
                         try
                         {
-                            b = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
+                            a = gamers[veryFirst].controller_state[(int)control.a] && gamers[veryFirst].Areleased;
                             back = gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed && gamers[veryFirst].Breleased;
                             t1.Update(ref gameTime);
                             #region InEffectOptions
@@ -2961,7 +2961,7 @@ namespace WindowsGame1
                             #endregion
 
                             #region SplitGoto
-                            if((b && Rb != false))
+                            if((a && ARelease != false))
                             {
                                 if (menuPosition == 3)
                                 {
@@ -3052,7 +3052,7 @@ namespace WindowsGame1
                     Humans.Clear();
                     DeleteMenu(ref myStartMenu);
                     StopMusic(ref gmusic, bg_name);
-                    p1.DestroyPlatforms();
+                    levelPlatforms.DestroyPlatforms();
                     s_screen.Dispose();
                     LoadSelectionScreens();
                     paused = false;
@@ -3078,7 +3078,7 @@ namespace WindowsGame1
 
                     Bots.Clear();
                     Humans.Clear();
-                    p1.DestroyPlatforms();
+                    levelPlatforms.DestroyPlatforms();
                     gamers[0].active = true;
                     num_playing = 1;
                     s_screen.Dispose();
@@ -3093,7 +3093,7 @@ namespace WindowsGame1
                     viewMatrix = Matrix.CreateLookAt(new Vector3(0, 0, 10), Vector3.Zero, Vector3.Up);
                     titleimage = content.Load<Texture2D>("Content\\graphics\\titlescreen");
                     ending = content.Load<Texture2D>("Content\\graphics\\controller\\a_btn");
-                    myString = gamerTAG;
+                    highScoreName = gamerTAG;
                     if (gmusic != null)
                         StopMusic(ref gmusic, bg_name);
                     if (smusic != null)
@@ -3113,17 +3113,17 @@ namespace WindowsGame1
                         trial = false;
                     break;
                 case GameState.Quit:
-                    p1.DestroyPlatforms();
+                    levelPlatforms.DestroyPlatforms();
                     logoCue.Dispose();
                     startscreenCue.Dispose();
                     m_AudioEngine.Dispose();
                     m_SoundBank.Dispose();
                     m_WaveBank.Dispose();
 
-                    if (myThread != null)
-                        myThread.Join();
-                    if (myThread2 != null)
-                        myThread2.Join();
+                    if (resourceThread != null)
+                        resourceThread.Join();
+                    if (characterThread != null)
+                        characterThread.Join();
                     this.Exit();
                     break;
                 #endregion
@@ -3178,7 +3178,7 @@ namespace WindowsGame1
                     DrawTexture(ref quadEffect, ref quad, ref bgImage, totalview.Width, totalview.Height, totalview.Width / 2 - 150, -300, 0);
                   
                     PlaygroundBatch.Begin();
-                    p1.Draw(graphics.GraphicsDevice);
+                    levelPlatforms.Draw(graphics.GraphicsDevice);
                     foreach (player p in gamers)
                         if (p.active)
                             p.Draw(PlaygroundBatch);
@@ -3219,7 +3219,7 @@ namespace WindowsGame1
                     DrawTexture(ref quadEffect, ref quad, ref bgImage, totalview.Width, totalview.Height, totalview.Width / 2 - 150, -300, 0);
 
                     PlaygroundBatch.Begin();
-                    p1.Draw(graphics.GraphicsDevice);
+                    levelPlatforms.Draw(graphics.GraphicsDevice);
                     foreach (player p in gamers)
                         if (p.active)
                             p.Draw(PlaygroundBatch);
@@ -3380,7 +3380,7 @@ namespace WindowsGame1
                 #endregion   
                 #region StartMenu
                 case GameState.StartScreen:
-                    Color t1 = new Color(new Vector4(0.41f, 0.6f, 0.5f, 0.8f));
+                    Color storageColor = new Color(new Vector4(0.41f, 0.6f, 0.5f, 0.8f));
                     
                     try
                     {
@@ -3389,7 +3389,7 @@ namespace WindowsGame1
                         {
                             rat = (int)(graphics.PreferredBackBufferHeight * 0.85f);
                             ratW = (int)(rat * 0.65f);
-                            TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(ratW*1.1f), (int)(graphics.PreferredBackBufferHeight / 2 - rat / 2f), (int)(ratW*2.2f), rat), t1);
+                            TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(ratW*1.1f), (int)(graphics.PreferredBackBufferHeight / 2 - rat / 2f), (int)(ratW*2.2f), rat), storageColor);
                             TitleBatch.DrawString(gamefont, "                                  ATTENTION\r\n\r\nYou will not be able to save your progress if you Continue", new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top), Color.White, 0, new Vector2(gamefont.MeasureString("    block.  You may block all the attacks unleashed upon you,").X / 2, 0), gameFontSize, SpriteEffects.None, 0.5f);
                             DrawButton(TitleBatch, "Press", "  To Continue,", new Vector2(35, 35), new Vector2(graphics.PreferredBackBufferWidth / 2 - gamefont.MeasureString("Press  To Purchase").X, view.Bottom - gamefont.LineSpacing), A_Button, Color.SkyBlue, false);
                             DrawButton(TitleBatch, "Press", "To SignIn!", new Vector2(35, 35), new Vector2(graphics.PreferredBackBufferWidth / 2 + gamefont.MeasureString("Press     To Purchase").X, view.Bottom - gamefont.LineSpacing), B_Button, Color.SkyBlue, false);
@@ -3520,7 +3520,7 @@ namespace WindowsGame1
                         
                     }
                     else
-                        DrawTitle(TitleBatch, this.selectscreen);
+                        DrawTitle(TitleBatch, this.selectscreenimage);
                     s_screen.Display(TitleBatch,view);
                     TitleBatch.End();
                     break;
@@ -3573,7 +3573,7 @@ namespace WindowsGame1
                     }
                     
                     TitleBatch.DrawString(gamefont, "STAGE " + roster_out.ToString(), new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top), Color.White, 0, new Vector2(gamefont.MeasureString("STAGE " + roster_out.ToString()).X / 2, 0), 2, SpriteEffects.None, 0.5f);
-                     if(!threadLoadDone)
+                     if(!charactersLoaded)
                          TitleBatch.DrawString(gamefont, "Still Loading Main Game Assets...", new Vector2(graphics.PreferredBackBufferWidth/2, view.Bottom), Color.White, 0, new Vector2(gamefont.MeasureString("Still Loading Main Game Assets...").X/2, gamefont.LineSpacing), gameFontSize, SpriteEffects.None, 0.5f);
                      else
                          TitleBatch.DrawString(gamefont, "Loading...", new Vector2(graphics.PreferredBackBufferWidth/2, view.Bottom), Color.White, 0, new Vector2(gamefont.MeasureString("Loading...").X/2, gamefont.LineSpacing), gameFontSize, SpriteEffects.None, 0.5f);
@@ -3703,7 +3703,7 @@ namespace WindowsGame1
         protected void LoadSelectScreens_Beginning()
         {
             backdrop = content.Load<Texture2D>("Content\\graphics\\gradient_bd");
-            this.selectscreen = content.Load<Texture2D>("Content\\backgrounds\\planet");
+            this.selectscreenimage = content.Load<Texture2D>("Content\\backgrounds\\planet");
             A_Button = content.Load<Texture2D>("Content\\graphics\\controller\\a_btn");
             B_Button = content.Load<Texture2D>("Content\\graphics\\controller\\b_btn");
             X_Button = content.Load<Texture2D>("Content\\graphics\\controller\\x_btn");
@@ -3716,7 +3716,7 @@ namespace WindowsGame1
         }
         protected void UnloadSelectionScreen()
         {
-            selectscreen.Dispose();
+            selectscreenimage.Dispose();
         }
         /// <summary>
         /// Unloads the title images
@@ -3724,7 +3724,7 @@ namespace WindowsGame1
         protected void UnloadTitle()
         {
             gameinfo.Dispose();
-            selectscreen.Dispose();
+            selectscreenimage.Dispose();
             logoimage.Dispose();
             titleimage.Dispose();
         }

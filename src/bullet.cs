@@ -197,20 +197,20 @@ namespace WindowsGame1
            {
                if (bb.Intersects(ob1.bb))
                {
-                   int push;
+                   int points;
 
                    if (hitCounter-- > 0)
                    {
-                       push = 50;
+                       points = 50;
                        if (!SUPER_ON)
                        {
                            ExplodeProjectile();
-                           ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum, push);
+                           ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum, points);
                        }
                        else
                        {
-                           push = 300;
-                           ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum, push);
+                           points = 300;
+                           ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum, points);
                        }
                    }
                }

@@ -134,12 +134,12 @@ namespace WindowsGame1
         {
             if (this.IsVisible)
             {
-                int dSprintHoriz;
-                if (facing_left) dSprintHoriz = (int)(this.spriteX - Math.Abs(scaleX / 2));
-                else dSprintHoriz = (int)(this.spriteX + (scaleX / 2));
-                this.bb.Min = new Vector3(dSprintHoriz + this.scalingXfactor, this.spriteY + this.scalingYfactor, 0);
-                this.bb.Max = new Vector3(dSprintHoriz + Math.Abs(scaleX) - this.scalingXfactor, this.spriteY + this.scaleY - this.scalingYfactor, 0);
-                projectile1.DrawFrame(drawBatch, new Rectangle(dSprintHoriz, (int)this.spriteY, (int)Math.Abs(scaleX), (int)scaleY), this.facing, this.tint, shadowsOn);
+                int positionX;
+                if (facing_left) positionX = (int)(this.spriteX - Math.Abs(scaleX / 2));
+                else positionX = (int)(this.spriteX + (scaleX / 2));
+                this.bb.Min = new Vector3(positionX + this.scalingXfactor, this.spriteY + this.scalingYfactor, 0);
+                this.bb.Max = new Vector3(positionX + Math.Abs(scaleX) - this.scalingXfactor, this.spriteY + this.scaleY - this.scalingYfactor, 0);
+                projectile1.DrawFrame(drawBatch, new Rectangle(positionX, (int)this.spriteY, (int)Math.Abs(scaleX), (int)scaleY), this.facing, this.tint, shadowsOn);
             }
         }
 
@@ -168,12 +168,12 @@ namespace WindowsGame1
             {
                 if (bb.Intersects(ob1.bb) && this.hitCounter-- > 0)
                 {
-                    int pushMod = 50;
+                    int points = 50;
                     float pDam = this.projectile_damage;
                     //It still uses the fireball technique of destroy itselft
                     if (!SUPER_ON) DestroyProjectile();
-                    else pushMod = 300;
-                    ob1.TakeProjectileDamage((int)pDam, this.facing_right, this.projectile_strength, this.playerNum, pushMod);
+                    else points = 300;
+                    ob1.TakeProjectileDamage((int)pDam, this.facing_right, this.projectile_strength, this.playerNum, points);
                 }
             }
         }

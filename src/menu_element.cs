@@ -68,17 +68,17 @@ namespace WindowsGame1
 
         }
 
-        public menu_element(string labelTextint, int x, int y,Color new_Color)
+        public menu_element(string labelText, int x, int y,Color new_Color)
         {
-            text = labelTextint;
+            text = labelText;
             this.x = x;
             this.y = y;
             foreColor = new_Color;
         }
 
-        public menu_element(string labelTextint, int x, int y, Color new_Color, Color newSelColor)
+        public menu_element(string labelText, int x, int y, Color new_Color, Color newSelColor)
         {
-            text = labelTextint;
+            text = labelText;
             this.x = x;
             this.y = y;
             foreColor = new_Color;

@@ -169,10 +169,10 @@ namespace WindowsGame1
 
             if (IsVisible)
             {
-                int f;
-                if (facing_left) f = (int)(spriteX - Math.Abs(scaleX / 2));
-                else f = (int)(spriteX + (scaleX / 2));
-                projectile1.DrawFrame(drawBatch, new Rectangle(f, (int)spriteY, (int)(Math.Abs(scaleX)), (int)(scaleY)), facing, tint, shadowsOn);
+                int positionX;
+                if (facing_left) positionX = (int)(spriteX - Math.Abs(scaleX / 2));
+                else positionX = (int)(spriteX + (scaleX / 2));
+                projectile1.DrawFrame(drawBatch, new Rectangle(positionX, (int)spriteY, (int)(Math.Abs(scaleX)), (int)(scaleY)), facing, tint, shadowsOn);
               
             }
 
@@ -285,18 +285,18 @@ namespace WindowsGame1
                 hitCounter--;
                 if (hct > 0)   
                 {                  
-				int knight = 50;
+				int points = 50;
 
 					if (!SUPER_ON)
 					{
 						ExplodeProjectile();
-						ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum,knight);
+						ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum,points);
 						
 				}
 					else
 					{
-						knight = 300;
-						ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum,knight);
+						points = 300;
+						ob1.TakeProjectileDamage(projectile_damage, facing_right, projectile_strength, playerNum,points);
 					 
 					}
                     } 

@@ -188,18 +188,18 @@ namespace WindowsGame1
             if (projectile_state == paction.live)
                 if (bb.Intersects(ob1.bb))
                 {
-                    int startDelay = 50;
+                    int points = 50;
        
                     if (hitCounter-- > 0)
                     {
                         int damage = projectile_damage;
                         if (!SUPER_ON) 
                             DestroyProjectile();
-                        else startDelay = 300;
+                        else points = 300;
                         ob1.TakeProjectileDamage(
 
                             damage,
-                            facing_right, projectile_strength,playerNum,startDelay);
+                            facing_right, projectile_strength,playerNum,points);
                     }
 
                 }
