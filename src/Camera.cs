@@ -163,7 +163,7 @@ namespace WindowsGame1
             target = null;
             currentY = cameraCenter.X;
             currentX = cameraCenter.Y;
-            currentZoom = -3;
+            currentZoom = Max_Zoom;
             Game1.viewMatrix = Matrix.CreateTranslation(cameraCenter.X, cameraCenter.Y, Max_Zoom);
         }
     }

@@ -529,8 +529,8 @@ namespace WindowsGame1
                     animation[(int)action.airb] = airBlockB;
                     animation[(int)action.sp1] = special1;
                     animation[(int)action.sp2] = special2;
-                    animation[19] = combo;
-                    animation[11] = combo2;
+                    animation[(int)action.combo] = combo;
+                    animation[(int)action.sblock] = combo2;
                     animation[(int)action.win] = victory;
                     charData.Add(animation);
 

@@ -86,7 +86,7 @@ namespace WindowsGame1
                     else if (down)
                     {
                         option =(menu.start_menu) (option + 1);
-                        if((int)option >6)
+                        if(option > menu.start_menu.quit)
                             option = menu.start_menu.arcade;
                         down = false;
                     }

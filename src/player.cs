@@ -366,7 +366,7 @@ namespace WindowsGame1
             switch (name)
             {
                 case "stickman":
-                    special1 = new projectile("fireball", 1.4f, 15, 13, 50, MAX_POWER, ProjectileType.fireball, (int)player_num);
+                    special1 = new projectile("fireball", 1.4f, 15, 13, 50, 300, ProjectileType.fireball, (int)player_num);
                     bullets.Add(special1);
 
                     player_stats[2] = 0.2f;
@@ -378,7 +378,7 @@ namespace WindowsGame1
                     break;
 
                 case "bigguy":
-                    projectile rock = new stone("rock", 7.0f, 15, 10, 50, MAX_POWER, ProjectileType.fireball, (int)player_num);
+                    projectile rock = new stone("rock", 7.0f, 15, 10, 50, 300, ProjectileType.fireball, (int)player_num);
                     bullets.Add(rock);
 
                     scaleY = scaleX = 350;
@@ -409,7 +409,7 @@ namespace WindowsGame1
                    
                 case "guard":
                     
-                    special1 = new projectile("fireball", 1.4f, 15, 12, 40, MAX_POWER, ProjectileType.fireball, (int)player_num);
+                    special1 = new projectile("fireball", 1.4f, 15, 12, 40, 300, ProjectileType.fireball, (int)player_num);
                     bullets.Add(special1);
 
                     red.Instantiate("slide", sp3_seq);
@@ -555,7 +555,7 @@ namespace WindowsGame1
             character = null;
             active = false;
             tint = Color.White;
-            health = S_PWR_ATTK_DRAIN;
+            health = 100;
             max_combo = 0;
             score_now = 0;
             v_Speed = 0;
@@ -707,7 +707,7 @@ namespace WindowsGame1
             {
 
                 if (Game1.Gtype == GameType.Practice)
-                    health = S_PWR_ATTK_DRAIN;
+                    health = 100;
                 else
                 {
                     KO = true;
@@ -789,7 +789,7 @@ namespace WindowsGame1
                             Facing();
                         }
 
-                        float aggresiveness = (1 - health / S_PWR_ATTK_DRAIN + player_stats[(int)attributes.aggressiveness]) / 2;
+                        float aggresiveness = (1 - health / 100 + player_stats[(int)attributes.aggressiveness]) / 2;
                         if (lucky && !aiHit)
                         {
                             if (px + Math.Abs(Game1.Humans[0].scaleX / 2) < spriteX && (distanceX > 225 / (aggresiveness + 0.1f) || distanceX < (Math.Abs(scaleX))))
@@ -864,7 +864,7 @@ namespace WindowsGame1
                             aiAttk = false;
                             aiHit = false;
 
-                            if (Game1.GameDifficulty > 3 && health < S_PWR_ATTK_DRAIN * 0.9)
+                            if (Game1.GameDifficulty > 3 && health < 90)
                                 controller_state[(int)control.rt] = true;
 
                             controller_state[(int)control.up] = true; 
@@ -1042,7 +1042,7 @@ namespace WindowsGame1
                     Facing();
                 }
 
-                float aggresiveness = (1 - health / S_PWR_ATTK_DRAIN + player_stats[(int)attributes.aggressiveness]) / 2;
+                float aggresiveness = (1 - health / 100 + player_stats[(int)attributes.aggressiveness]) / 2;
                 if (lucky && !aiHit)
                 {
                     if (px + Math.Abs(Game1.Humans[0].scaleX / 2) < spriteX && (distanceX > 225 / (aggresiveness + 0.1f) || distanceX < (Math.Abs(scaleX))))
@@ -1098,7 +1098,7 @@ namespace WindowsGame1
                             drop = false;
 
                         controller_state[(int)control.up] = true;
-                        if (power >= 70)
+                        if (power >= P_JUMP_DRAIN)
                         {
                             if ((float)(spriteY - scaleY * 1.2 * player_stats[3] / Game1.GRAVITY) > py)
                                 controller_state[(int)control.rt] = true;
@@ -1492,7 +1492,7 @@ namespace WindowsGame1
                     {
                         Game1.slashSFX.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan, false);
                         if (power < MAX_POWER)
-                            power += 3;
+                            power += POWERUP_RATE;
                         player_state = action.kick;
                         if (shadowOn)
                             OldAnimation.ClearShadows();
@@ -1506,7 +1506,7 @@ namespace WindowsGame1
                     {
                         Game1.slashSFX.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan, false);
                         if (power < MAX_POWER)
-                            power += 3;
+                            power += POWERUP_RATE;
                         player_state = action.skick;
                         if (shadowOn)
                             OldAnimation.ClearShadows();
@@ -1520,7 +1520,7 @@ namespace WindowsGame1
                     {
                         Game1.slashSFX.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan, false);
                         if (power < MAX_POWER)
-                            power += 3;
+                            power += POWERUP_RATE;
                         if (!comboTimer.TimerDone() && combo_counter > 0)
                         {
                             player_state = action.combo;
@@ -1542,7 +1542,7 @@ namespace WindowsGame1
                     {
                         Game1.slashSFX.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan, false);
                         if (power < MAX_POWER)
-                            power += 3;
+                            power += POWERUP_RATE;
                         player_state = action.spunch;   
                         if (shadowOn)
                             OldAnimation.ClearShadows();

@@ -205,9 +205,9 @@ namespace WindowsGame1
                     selectgrid[10].name = "Locked";
                     selectgrid[10].face = Content.Load<Texture2D>(@"Content\graphics\select\locked");
                     selectgrid[10].name_sound = m_SoundBank.GetCue("yaatom");
-                    selectgrid[MAX_BGS].name = "Random";
-                    selectgrid[MAX_BGS].face = Content.Load<Texture2D>(@"Content\graphics\select\random");
-                    selectgrid[MAX_BGS].name_sound = m_SoundBank.GetCue("yaatom");
+                    selectgrid[11].name = "Random";
+                    selectgrid[11].face = Content.Load<Texture2D>(@"Content\graphics\select\random");
+                    selectgrid[11].name_sound = m_SoundBank.GetCue("yaatom");
                 }
                 if (Game1.BossUnlocked)
                 {
@@ -329,11 +329,11 @@ namespace WindowsGame1
                                 {
                                     if (p[i].controller_state[(int)control.a] && p[i].Areleased)
                                     {
-                                        if (selector[i].hblock == MAX_BGS && !Guide.IsTrialMode)
+                                        if (selector[i].hblock == 11 && !Guide.IsTrialMode)
                                         {
                                             Random r = new Random();
                                             int rn;
-                                            if (Game1.BossUnlocked) rn = r.Next(0, MAX_BGS);
+                                            if (Game1.BossUnlocked) rn = r.Next(0, 11);
                                             else rn = r.Next(0, 10);
                                             selector[i].hblock =rn;
                                             p[i].Areleased = false;
@@ -613,7 +613,7 @@ namespace WindowsGame1
                     batch.Draw(backgrounds[sel_bg], new Rectangle((int)(r.Width / 2 - ((r.Width * 0.5) / 2)) + r.X, (int)(r.Height / 2 - ((r.Height * 0.5) / 2)) + r.Y,
                         (int)(r.Width * 0.5), (int)(r.Height * 0.5)), Color.White);
                     batch.Draw(SelectLabels, new Rectangle((int)(Game1.graphics.PreferredBackBufferWidth / 2 - r.Width * 0.4f / 2), (int)(r.Height / 4 - ((r.Height * 0.4) / 2)) + r.Y,
-                       (int)(r.Width * 0.4), (int)(r.Height * 0.25)), new Rectangle(400, 200, 400, edge_d), selector[first_Ready].pcolor);
+                       (int)(r.Width * 0.4), (int)(r.Height * 0.25)), new Rectangle(400, 200, 400, 100), selector[first_Ready].pcolor);
                     Game1.DrawButton(batch, " ", " ", new Vector2(Game1.graphics.PreferredBackBufferHeight * 0.111111f, Game1.graphics.PreferredBackBufferHeight * 0.2222f), new Vector2(Game1.graphics.PreferredBackBufferWidth / 2 + ((int)((int)Game1.graphics.PreferredBackBufferHeight * 0.111111f *1.5)), Game1.graphics.PreferredBackBufferHeight / 2 - (int)(r.Height * 0.35)), Game1.Scrolling, Color.SkyBlue, false, MathHelper.Pi / 2);
 
 
@@ -639,7 +639,7 @@ namespace WindowsGame1
                     else if ((gtype == GameType.Versus || gtype == GameType.Practice || gtype == GameType.Cooperative) && !selectBackground)
                     {
                         if (blink)
-                            batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)selector[i].pos.Y, scaleX * 2, scaleY), new Rectangle(400, 300, 400, edge_d), selector[i].pcolor);
+                            batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)selector[i].pos.Y, scaleX * 2, scaleY), new Rectangle(400, 300, 400, 100), selector[i].pcolor);
                     }
                     if (selector[i].active || !selectBackground)
                     {
@@ -647,19 +647,19 @@ namespace WindowsGame1
                         else ytop = 500;
                         if (i % 2 == 0) xoffset = 0;
                         else xoffset = 400;
-                        batch.Draw(SelectLabels, new Rectangle((int)(selector[i].pos.X - scaleX/2), (int)(selector[i].pos.Y - scaleY*1.3), scaleX*3, scaleY*2), new Rectangle(xoffset, ytop, 400, edge_d), selector[i].pcolor);
+                        batch.Draw(SelectLabels, new Rectangle((int)(selector[i].pos.X - scaleX/2), (int)(selector[i].pos.Y - scaleY*1.3), scaleX*3, scaleY*2), new Rectangle(xoffset, ytop, 400, 100), selector[i].pcolor);
                     }
 
                     if (selector[i].selected && !selector[i].colorSelected)
                     {
                         Game1.DrawButton(batch, " ", " ", new Vector2(Game1.graphics.PreferredBackBufferHeight * 0.111111f, Game1.graphics.PreferredBackBufferHeight * 0.2222f), new Vector2((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY / 4f)), Game1.Scrolling, Color.SkyBlue,false);
-                        batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY), scaleX * 2, scaleY), new Rectangle(0, 300, 400, edge_d), selector[i].pcolor);
+                        batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY), scaleX * 2, scaleY), new Rectangle(0, 300, 400, 100), selector[i].pcolor);
                     }
                     if (selector[i].colorSelected && !selectBackground)
                     {
                         if (blink)
                         {
-                            batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY), scaleX * 2, scaleY), new Rectangle(0, 200, 400, edge_d), selector[i].pcolor);
+                            batch.Draw(SelectLabels, new Rectangle((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY), scaleX * 2, scaleY), new Rectangle(0, 200, 400, 100), selector[i].pcolor);
                             batch.DrawString(gamefont, "Press A To Ready", new Vector2((int)selector[i].pos.X, (int)(selector[i].pos.Y + scaleY*2.5)), Color.White);
                         }
                     }
