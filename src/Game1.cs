@@ -583,7 +583,7 @@ namespace WindowsGame1
                 ForegroundBatch = new SpriteBatch(graphics.GraphicsDevice);
                 PlaygroundBatch = new SpriteBatch(graphics.GraphicsDevice);
                 BackgroundBatch = new SpriteBatch(graphics.GraphicsDevice);
-                gameFontSize = (float)((float)graphics.PreferredBackBufferWidth / 800.0f);
+                gameFontSize = graphics.PreferredBackBufferWidth / 800.0f;
                 view = GetTitleSafeArea(0.85f);
                 level_floor = view.Bottom * 2;
                 totalview = SetTotalArea(view);
@@ -752,7 +752,7 @@ namespace WindowsGame1
 
         public int PickWinner(ref player[] p)
         {
-            int max = 0, mi = 0, max_idx = 0;
+            int max = 0, max_idx = 0;
             for (int i = 0; i < p.Length; i++)
             {
 
@@ -859,7 +859,7 @@ namespace WindowsGame1
                 * and 40 spaces in a row. So
                 *  LineSpacing of the font = 18 using a Ratio and Formula like this it will work.
                 */
-            int lnspc = (int)((float)(gameFontSize * (float)gamefont.LineSpacing));
+            int lnspc = (int)(gameFontSize * gamefont.LineSpacing);
             listMenu ml = new listMenu();
             for (int i = 0; i < 6; i++)
             {
@@ -909,7 +909,7 @@ namespace WindowsGame1
                 * and 40 spaces in a row. So
                 *  LineSpacing of the font = 18 using a Ratio and Formula like this it will work.
                 */
-            int lnspc = (int)((float)(gameFontSize * (float)gamefont.LineSpacing));
+            int lnspc = (int)(gameFontSize * gamefont.LineSpacing);
             listMenu ml = new listMenu();
             for (int i = 0; i < 4; i++)
             {
@@ -950,7 +950,7 @@ namespace WindowsGame1
                 * and 40 spaces in a row. So
                 *  LineSpacing of the font = 18 using a Ratio and Formula like this it will work.
                 */
-            int lnspc = (int)((float)(gameFontSize * 1.5f * (float)gamefont.LineSpacing));
+            int lnspc = (int)(gameFontSize * 1.5f * gamefont.LineSpacing);
             listMenu ml = new listMenu();
             for (int i = 0; i < 2; i++)
             {
@@ -987,7 +987,7 @@ namespace WindowsGame1
                 * and 40 spaces in a row. So
                 *  LineSpacing of the font = 18 using a Ratio and Formula like this it will work.
                 */
-            int lnspc = (int)((float)(gameFontSize * 1.2f * (float)(gamefont.LineSpacing)));
+            int lnspc = (int)(gameFontSize * 1.2f * gamefont.LineSpacing);
             listMenu ml = new listMenu();
             for (int i = 0; i < 7; i++)
             {
@@ -2358,7 +2358,7 @@ namespace WindowsGame1
                 case GameState.Credits:
                     {
                         PlayMusic(ref gmusic, "credits");
-                        creditPos -= (float)(gameTime.ElapsedGameTime.Milliseconds * 0.05f);
+                        creditPos -= gameTime.ElapsedGameTime.Milliseconds * 0.05f;
 
                         if (timeOut || (start && StartRelease != false))
                         {
@@ -3252,7 +3252,6 @@ namespace WindowsGame1
                     if (paused)
                     {
                         graphics.GraphicsDevice.Viewport = normalCam;
-                        int halfWidth = (int)(logoimage.Width * 0.5), halfHeight = (int)(logoimage.Height * 0.5);
                         TitleBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         if (showController)
                         {

@@ -169,11 +169,11 @@ namespace WindowsGame1
                 if (bb.Intersects(ob1.bb) && this.hitCounter-- > 0)
                 {
                     int points = 50;
-                    float pDam = this.projectile_damage;
+                    int damage = this.projectile_damage;
                     //It still uses the fireball technique of destroy itselft
                     if (!SUPER_ON) DestroyProjectile();
                     else points = 300;
-                    ob1.TakeProjectileDamage((int)pDam, this.facing_right, this.projectile_strength, this.playerNum, points);
+                    ob1.TakeProjectileDamage(damage, this.facing_right, this.projectile_strength, this.playerNum, points);
                 }
             }
         }

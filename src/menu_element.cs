@@ -93,7 +93,7 @@ namespace WindowsGame1
         public void Update(int choice,ref GameTime gt)
         {
             if (!label)
-                selected = choice == index ? true : false;
+                selected = choice == index;
 
             milliseconds += gt.ElapsedGameTime.Milliseconds;
         }

@@ -341,10 +341,10 @@ namespace WindowsGame1
             tint = pcolor;
             if (AI)
             {
-                Game1.Bots.Add((player)this);
+                Game1.Bots.Add(this);
             }
             else
-                Game1.Humans.Add((player)this);
+                Game1.Humans.Add(this);
 
             //Normal stats 
             player_stats[0] = 1.0f; //SPEED
@@ -775,7 +775,7 @@ namespace WindowsGame1
                         float px = 0, py = 0;
 
                         Game1.Humans[0].GetPosition(out px, out py);
-                        float distanceX = Math.Abs((float)(px - spriteX));
+                        float distanceX = Math.Abs(px - spriteX);
              
                         if (px < spriteX)
                         {
@@ -1028,7 +1028,7 @@ namespace WindowsGame1
                 float px = 0, py = 0;
 
                 Game1.Humans[0].GetPosition(out px, out py);
-                float distanceX = Math.Abs((float)(px - spriteX));
+                float distanceX = Math.Abs(px - spriteX);
 
                 if (px < spriteX)
                 {
@@ -1242,8 +1242,7 @@ namespace WindowsGame1
 
         public bool CloseProximity(Point target)
         {
-            bool Result = false;
-            return Result;
+            return false;
 
         }
 
@@ -1395,9 +1394,9 @@ namespace WindowsGame1
                         state = 15;
 
                     if (health < 20)
-                        power += 0.026f * state * (float)gt.ElapsedGameTime.Milliseconds;
+                        power += 0.026f * state * gt.ElapsedGameTime.Milliseconds;
                     else
-                        power += PTIME_RATE * state * (float)gt.ElapsedGameTime.Milliseconds;
+                        power += PTIME_RATE * state * gt.ElapsedGameTime.Milliseconds;
 
                     if (power < 0)
                         power = 0;
@@ -1469,8 +1468,7 @@ namespace WindowsGame1
                         }
                         else if (action_done && SLIDEON)
                         {
-                            int speed;
-                            speed = 30;
+                            int speed = 30;
                             if (facing_right)
                                 m_dSpriteHorizSpeed += speed;
                             else
@@ -1693,12 +1691,12 @@ namespace WindowsGame1
                                 //Jumps higher when is powered up, else normal jump
                                 if (controller_state[(int)control.rt] && power >= P_JUMP_DRAIN)
                                 {
-                                    JumpStrength = (float)(23 * player_stats[3]);
+                                    JumpStrength = 23 * player_stats[3];
                                     power -= P_JUMP_DRAIN;
                                 }
                                 else
                                 {
-                                    JumpStrength = (float)(17 * player_stats[3]);
+                                    JumpStrength = 17 * player_stats[3];
                                 }
 
                                 if (m_dSpriteHorizSpeed != 0)
@@ -1791,7 +1789,7 @@ namespace WindowsGame1
             spriteY += m_dSpriteVertSpeed;
 
             int xbound = (int)(Game1.xbound - (int)Math.Abs(1.5f * scaleX));
-            int left_xbound = (int)Game1.left_xbound - (int)Math.Abs((float)(scaleX / 2));
+            int left_xbound = (int)Game1.left_xbound - (int)Math.Abs(scaleX / 2);
             int ground = (int)(Game1.level_floor - scaleY / 2);
             int top = (int)Game1.top_ybound;
 
@@ -1816,10 +1814,10 @@ namespace WindowsGame1
                 moving = true;
 
             bb2.Min = new Vector3(spriteX + scalingXfactor2, spriteY + scalingYfactor2, 0);
-            bb2.Max = new Vector3(spriteX + (float)(Math.Abs(scaleX)) - scalingXfactor2, spriteY + scaleY - scalingYfactor2, 0);
+            bb2.Max = new Vector3(spriteX + Math.Abs(scaleX) - scalingXfactor2, spriteY + scaleY - scalingYfactor2, 0);
 
             bb.Min = new Vector3(spriteX + scalingXfactor, spriteY + scalingYfactor, 0);
-            bb.Max = new Vector3(spriteX + (float)(Math.Abs(scaleX)) - scalingXfactor, spriteY + scaleY - scalingYfactor, 0);
+            bb.Max = new Vector3(spriteX + Math.Abs(scaleX) - scalingXfactor, spriteY + scaleY - scalingYfactor, 0);
 
             playerinfo.X = (int)spriteX;
             playerinfo.Y = (int)spriteY;

@@ -121,7 +121,7 @@ namespace WindowsGame1
                 if (p[a].health >= 100)
                     info[a].health = 1;
                 else
-                    info[a].health = (float)(p[a].health / 100f);
+                    info[a].health = p[a].health / 100f;
 
                 info[a].power = p[a].power / player.MAX_POWER;
             }
@@ -140,17 +140,17 @@ namespace WindowsGame1
                     if (info[a].health < 0.1f)
                         color = Color.Tomato;
 
-                    batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 10, (int)((float)info[a].health * (float)scaleX*.93), scaleY/2), color);
+                    batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 10, (int)(info[a].health * scaleX*.93), scaleY/2), color);
                     batch.Draw(info[a].face, new Rectangle((int)info[a].position.X - 50, (int)info[a].position.Y - scaleY / 4, 50, 50), Game1.gamers[a].tint);
-                    batch.DrawString(game_font, info[a].name.ToUpper() + "          " + Game1.gamers[a].score_now.ToString("0000000"), new Vector2((float)info[a].position.X + 50, (float)info[a].position.Y - game_font.LineSpacing / 1.7f), Color.White);
+                    batch.DrawString(game_font, info[a].name.ToUpper() + "          " + Game1.gamers[a].score_now.ToString("0000000"), new Vector2(info[a].position.X + 50, info[a].position.Y - game_font.LineSpacing / 1.7f), Color.White);
                     
                     int num = ((int)(info[a].power * player.MAX_POWER) / 100);
                     if (num != 0)
                         batch.DrawString(game_font, num.ToString(), new Vector2((float)info[a].position.X + scaleX, (float)( info[a].position.Y - Game1.gamefont.LineSpacing) ), Color.White,0,new Vector2(0,0),3,0,0);
                     if (info[a].power >= (float)250 / player.MAX_POWER)
-                        batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 30, (int)((float)info[a].power * (float)scaleX * .75), scaleY / 3), Color.Gold);
+                        batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 30, (int)(info[a].power * scaleX * .75), scaleY / 3), Color.Gold);
                     else
-                        batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 30, (int)((float)info[a].power * (float)scaleX * .75), scaleY / 3), powercolor);
+                        batch.Draw(health_sprite, new Rectangle((int)info[a].position.X + 12, (int)info[a].position.Y + 30, (int)(info[a].power * scaleX * .75), scaleY / 3), powercolor);
                     batch.Draw(bar_sprite, new Rectangle((int)info[a].position.X + 4, (int)info[a].position.Y + 8, (int)(scaleX * .96f), (int)(scaleY / 1.6f)), barColor);
                     batch.Draw(bar_Energy, new Rectangle((int)info[a].position.X + 5, (int)info[a].position.Y + 30, (int)(scaleX * .78f), (int)(scaleY / 2.8f)),barColor );
                     if (info[a].power < 1)

@@ -65,7 +65,7 @@ namespace WindowsGame1
         public projectile()
         {
             pname = "fireball";
-            MaxSpeed = (float)1.4;
+            MaxSpeed = 1.4f;
             projectile_strength = 3;
             old_ScaleX = old_ScaleY = scaleY = scaleX;
             old_damage = 15;
@@ -77,7 +77,7 @@ namespace WindowsGame1
         public projectile(string name)
         {
             pname = name;
-            MaxSpeed = (float)0.8;
+            MaxSpeed = 0.8f;
             old_ScaleX = old_ScaleY = scaleY = scaleX;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
@@ -280,10 +280,7 @@ namespace WindowsGame1
             {
                 if (bb.Intersects(ob1.bb))
                 {     
-                int hct;
-                hct = hitCounter;
-                hitCounter--;
-                if (hct > 0)   
+                if (hitCounter-- > 0)   
                 {                  
 				int points = 50;
 

@@ -110,9 +110,7 @@ namespace WindowsGame1
             SelectLabels = Content.Load<Texture2D>(@"Content\graphics\menus\select");
             gamefont = Game1.gamefont;
 
-            string num ="";
             backgrounds = new Texture2D[MAX_BGS];
-            num = bg.caves.ToString();
             if (Guide.IsTrialMode)
             {
                 backgrounds[0] = Content.Load<Texture2D>(@"Content\backgrounds\mars\mars_preview");
@@ -588,7 +586,6 @@ namespace WindowsGame1
 
             if ((gtype == GameType.Single || gtype == GameType.TeamVS) && !Game1.single_player_Defeated)
             {
-                int temp = Game1.roster_Position + 1;
                 batch.DrawString(gamefont, "LOADING...",
                     new Vector2(r.Width / 2, r.Height / 2), Color.White, 0.0f, new Vector2(0, 0), 2f, SpriteEffects.None, 0.5f);
             }
@@ -614,7 +611,7 @@ namespace WindowsGame1
                         (int)(r.Width * 0.5), (int)(r.Height * 0.5)), Color.White);
                     batch.Draw(SelectLabels, new Rectangle((int)(Game1.graphics.PreferredBackBufferWidth / 2 - r.Width * 0.4f / 2), (int)(r.Height / 4 - ((r.Height * 0.4) / 2)) + r.Y,
                        (int)(r.Width * 0.4), (int)(r.Height * 0.25)), new Rectangle(400, 200, 400, 100), selector[first_Ready].pcolor);
-                    Game1.DrawButton(batch, " ", " ", new Vector2(Game1.graphics.PreferredBackBufferHeight * 0.111111f, Game1.graphics.PreferredBackBufferHeight * 0.2222f), new Vector2(Game1.graphics.PreferredBackBufferWidth / 2 + ((int)((int)Game1.graphics.PreferredBackBufferHeight * 0.111111f *1.5)), Game1.graphics.PreferredBackBufferHeight / 2 - (int)(r.Height * 0.35)), Game1.Scrolling, Color.SkyBlue, false, MathHelper.Pi / 2);
+                    Game1.DrawButton(batch, " ", " ", new Vector2(Game1.graphics.PreferredBackBufferHeight * 0.111111f, Game1.graphics.PreferredBackBufferHeight * 0.2222f), new Vector2(Game1.graphics.PreferredBackBufferWidth / 2 + ((int)(Game1.graphics.PreferredBackBufferHeight * 0.111111f *1.5)), Game1.graphics.PreferredBackBufferHeight / 2 - (int)(r.Height * 0.35)), Game1.Scrolling, Color.SkyBlue, false, MathHelper.Pi / 2);
 
 
 

@@ -34,7 +34,7 @@ namespace WindowsGame1
             projectile_strength = push;
             old_damage = projectile_damage = damage;
             p_energy_consumption = consumption;
-            old_ScaleX = old_ScaleY = scaleY = scaleX = (float)size;
+            old_ScaleX = old_ScaleY = scaleY = scaleX = size;
             ptype = type;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
@@ -69,7 +69,7 @@ namespace WindowsGame1
 
             if (SUPER_ON)
             {
-                projectile_damage = (int)((float)projectile_damage * 0.5f);
+                projectile_damage = (int)(projectile_damage * 0.5f);
                 scaleX = scaleY = (scaleY * 3);
                 if (!direction) spriteX = p1.X - (Math.Abs(scaleX / 3));
                 else spriteX = p1.X - (scaleX / 2);
@@ -99,7 +99,7 @@ namespace WindowsGame1
 
 
             bb.Min = new Vector3(spriteX + scalingXfactor, spriteY + scalingYfactor - (scaleY / 3.0f), 0);
-            bb.Max = new Vector3(bb.Min.X + (float)Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + (float)Math.Abs(scaleY) - scalingYfactor, 0);
+            bb.Max = new Vector3(bb.Min.X + Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + Math.Abs(scaleY) - scalingYfactor, 0);
 
             myFireBallSound = projectile_sound.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan, true);
 
@@ -173,7 +173,7 @@ namespace WindowsGame1
             spriteY += m_dSpriteVertSpeed;
 
             bb.Min = new Vector3(spriteX + scalingXfactor, spriteY + scalingYfactor - (scaleY / 3.0f), 0);
-            bb.Max = new Vector3(bb.Min.X + (float)Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + (float)Math.Abs(scaleY) - scalingYfactor, 0);
+            bb.Max = new Vector3(bb.Min.X + Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + Math.Abs(scaleY) - scalingYfactor, 0);
 
 
             if ((spriteX > Game1.xbound + scaleX
