@@ -499,6 +499,7 @@ namespace WindowsGame1
         public void Dispose()
         {
             myTexture.Dispose();
+            quadEffect.Dispose();
         }
     }
 }

@@ -710,22 +710,16 @@ namespace WindowsGame1
         {
             if (cue.IsPlaying)
                 cue.Stop(AudioStopOptions.Immediate);
-            else
-            {
-                cue = m_SoundBank.GetCue(sound);
-                cue.Play();
-            }
+            cue = m_SoundBank.GetCue(sound);
+            cue.Play();
 
         }
         public void PlaySound(ref Cue cue, string sound, ref SoundBank sbank)
         {
             if (cue.IsPlaying)
                 cue.Stop(AudioStopOptions.Immediate);
-            else
-            {
-                cue = sbank.GetCue(sound);
-                cue.Play();
-            }
+            cue = sbank.GetCue(sound);
+            cue.Play();
 
         }
         public void PlayMusic(ref Cue cue, string sound)
@@ -3098,7 +3092,7 @@ namespace WindowsGame1
                         StopMusic(ref gmusic, bg_name);
                     if (smusic != null)
                         StopMusic(ref smusic, "selmusic");
-                    PlaySound(ref startscreenCue, "startscreen");
+                    PlayMusic(ref startscreenCue, "startscreen");
                     timeOn = true;
                     timeOut = false;
                     TimeOutLimit = 20000;

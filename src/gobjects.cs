@@ -139,11 +139,8 @@ namespace WindowsGame1
         public static void PlaySound(ref Cue cue, string sound, ref SoundBank sbank)
         {
             if (cue.IsPlaying) cue.Stop(AudioStopOptions.Immediate);
-            else
-            {
-                cue = sbank.GetCue(sound);
-                cue.Play();
-            }
+            cue = sbank.GetCue(sound);
+            cue.Play();
 
         }
 

@@ -378,7 +378,7 @@ namespace WindowsGame1
                     break;
 
                 case "bigguy":
-                    projectile rock = new stone("rock", 7.0f, 15, 10, 50, 300, ProjectileType.fireball, (int)player_num);
+                    projectile rock = new stone("rock", 7.0f, 15, 10, 50, 300, ProjectileType.headfire, (int)player_num);
                     bullets.Add(rock);
 
                     scaleY = scaleX = 350;
@@ -971,7 +971,7 @@ namespace WindowsGame1
                                 { 
                                     if (proj.facing_left == this.facing_right)//Approaching
                                     { 
-                                        int shield = rnd.Next(0, 2);
+                                        int shield = rnd.Next(0, 3);
                                         if (shield == 0) 
                                             hold_done = false; 
                                         else if (shield == 1)
@@ -1224,7 +1224,7 @@ namespace WindowsGame1
                         { 
                             if (proj.facing_left == this.facing_right)//Approaching
                             { 
-                                int shield = rnd.Next(0, 2);
+                                int shield = rnd.Next(0, 3);
                                 if (shield == 0) 
                                     hold_done = false; 
                                 else if (shield == 1)

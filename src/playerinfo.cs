@@ -97,7 +97,7 @@ namespace WindowsGame1
                             info[a].position.Y = r.Y; 
                             break;
                         case 1:
-                            info[a].position.X = r.Width - scaleX + side_margin;
+                            info[a].position.X = r.Width - scaleX + side_margin * 10;
                             info[a].position.Y = r.Y; 
                             break;
                         case 2:
@@ -105,7 +105,7 @@ namespace WindowsGame1
                             info[a].position.Y = r.Height + scaleY; 
                             break;
                         case 3:
-                            info[a].position.X = r.Width - scaleX - side_margin; 
+                            info[a].position.X = r.Width - scaleX + side_margin * 10; 
                             info[a].position.Y = r.Height + scaleY; 
                             break;
                     }

@@ -68,7 +68,7 @@ namespace WindowsGame1
             MaxSpeed = 1.4f;
             projectile_strength = 3;
             old_ScaleX = old_ScaleY = scaleY = scaleX;
-            old_damage = 15;
+            projectile_damage = old_damage = 15;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
             InitializeQuads();
@@ -91,7 +91,7 @@ namespace WindowsGame1
             MaxSpeed = speed;
             projectile_strength = push;
             projectile_damage = old_damage = damage;
-            old_ScaleX = old_ScaleY = scaleY = scaleX;
+            old_ScaleX = old_ScaleY = scaleY = scaleX = size;
             ptype = type;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
@@ -120,6 +120,7 @@ namespace WindowsGame1
             pname = location;
             MaxSpeed = speed;
             LoadTextures(device, ref content);
+            old_ScaleX = old_ScaleY = scaleY = scaleX;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
             InitializeQuads();

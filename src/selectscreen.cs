@@ -86,11 +86,8 @@ namespace WindowsGame1
         {
             if (cue.IsPlaying)
                 cue.Stop(AudioStopOptions.Immediate);
-            else
-            {
-                cue = sbank.GetCue(sound);
-                cue.Play();
-            }
+            cue = sbank.GetCue(sound);
+            cue.Play();
         }
         public void toggle()
         {

@@ -58,7 +58,6 @@ namespace WindowsGame1
             if (shadowsOn) projectile1.ClearShadows();
 
             projectile_state = paction.live;
-            ptype = ProjectileType.headfire;
             spriteX = p1.X;
             if (ptype == ProjectileType.star)
                 spriteY = p1.Y;

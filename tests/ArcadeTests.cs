@@ -32,6 +32,13 @@ namespace WindowsGame1.Tests
             Assert.Equal("stickman", me.character);
             Assert.Equal("bigguy", opponent.character);
             Assert.True(opponent.AI);
+            // a second cursor move heard while the first one's sound still plays
+            d.GameThread.Run(() =>
+            {
+                d.Game.s_screen.PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
+                d.Game.s_screen.PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
+                Assert.True(Game1.menu_Selection.IsPlaying);
+            });
             DateTime fight = DateTime.Now;
             d.WaitFor(GameState.Victory, 240);
             Assert.True(Game1.single_player_Defeated);
@@ -190,8 +197,10 @@ namespace WindowsGame1.Tests
             GameProcess.Run("ArcadeTests.Sprites");
         }
 
-        // Two projectiles of one class (two players, or ant's four stars) each animate on their own; a sprite
-        // takes its texture from every Load, is drawn in the tint it is given and spins about its own place.
+        // Two projectiles of one class (two players, or ant's four stars) each animate on their own; a projectile
+        // keeps its size and damage from shot to shot, is made in the size it is given and fired as its type; a
+        // sprite takes its texture from every Load, is drawn in the tint it is given, spins about its own place
+        // and releases its effect.
         internal static void Sprites(Driver d)
         {
             d.ToMainMenu();
@@ -214,7 +223,23 @@ namespace WindowsGame1.Tests
                 FieldInfo animation = shot.GetField("projectile1", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
                 Assert.NotSame(animation.GetValue(Activator.CreateInstance(shot)), animation.GetValue(Activator.CreateInstance(shot)));
             }
-            Assert.Equal("rock", new projectile(device, ref content, 1, "rock").pname);
+            projectile rock = new projectile(device, ref content, 1, "rock"), plainShot = new projectile();
+            Assert.Equal("rock", rock.pname);
+            plainShot.LoadTextures(device, ref content);
+            foreach (projectile shot in new[] { rock, plainShot })
+            {
+                float size = shot.scaleX;
+                int damage = shot.projectile_damage;
+                shot.Fire(new Rectangle(0, 0, 100, 100), 0f, true, false, false);
+                shot.DestroyProjectile();
+                Assert.Equal(size, shot.scaleX);
+                Assert.Equal(damage, shot.projectile_damage);
+            }
+            Assert.Equal(330f, new projectile("sword", 1.2f, 13, 17, 330, ProjectileType.headfire, 0).scaleX);
+            stone thrown = new stone("rock", 7f, 15, 10, 50, 300, ProjectileType.star, 0);
+            thrown.LoadTextures(device, ref content);
+            thrown.Fire(new Rectangle(0, 90, 100, 90), 1f, true, false, false);
+            Assert.Equal(90f, thrown.spriteY);
 
             string fireball = "Content\\graphics\\fx\\fireball\\textures\\fireball";
             var plain = new AnimatedTexture();
@@ -229,6 +254,8 @@ namespace WindowsGame1.Tests
             d.GameThread.Run(() => spinning.DrawFrame(null, new Rectangle(100, 50, 40, 40), SpriteEffects.None, Color.Red));
             Assert.Equal(Color.Red.ToVector3(), spinning.quadEffect.DiffuseColor);
             Assert.Equal(new Vector3(120, -50, 0), spinning.quadEffect.World.Translation);
+            plain.Dispose();
+            Assert.True(plain.quadEffect.IsDisposed);
         }
     }
 }
